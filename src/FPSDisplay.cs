@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class FPSDisplay : MonoBehaviour
+{	
+	float deltaTime = 0.0f;
+	
+	void Update()
+	{
+		// Exponential smoothing: each frame moves 10% toward the latest frame time, steadying the
+		// readout.
+		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+	}
+	
+	void OnGUI()
+	{
+		int w = Screen.width, h = Screen.height;
+		
+		GUIStyle style = new GUIStyle();
+		
+		// Text height is 2% of the screen height, for example 21 pixels on a 1080 pixel screen.
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
+		style.alignment = TextAnchor.UpperLeft;
+		style.fontSize = h * 2 / 100;
+		style.normal.textColor = Color.white;
+		float msec = deltaTime * 1000.0f;
+		float fps = 1.0f / deltaTime;
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+		
+		GUI.Label(rect, text, style);
+	}
+}

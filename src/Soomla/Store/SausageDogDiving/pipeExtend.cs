@@ -1,0 +1,47 @@
+using System.Collections;
+using UnityEngine;
+
+
+namespace Soomla.Store.SausageDogDiving {
+public class pipeExtend : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        extendPipe();
+	}
+
+    /// <summary>
+    /// Places one copy of the first child below the original, one pipe height for each point
+    /// scored. At score 3 with height 2 the copy sits 6 lower; at score 0 it overlaps the original.
+    /// </summary>
+    public void extendPipe() {
+        GameObject og = transform.GetChild(0).gameObject;
+
+        float height = og.GetComponent<Renderer>().bounds.size.y;
+        int score = ScoreManager.score;
+        Vector3 newPos = new Vector3(og.transform.position.x, og.transform.position.y - (height*score), og.transform.position.z);
+        GameObject newObj = Instantiate(og, newPos, og.transform.rotation) as GameObject;
+        // Lightmap data is copied so the clone is lit like the original.
+        newObj.GetComponent<Renderer>().lightmapIndex = og.GetComponent<Renderer>().lightmapIndex;
+        newObj.GetComponent<Renderer>().lightmapScaleOffset = og.GetComponent<Renderer>().lightmapScaleOffset;
+        newObj.transform.parent = this.transform;
+        newObj.transform.localScale = og.transform.localScale;
+    }
+
+    public void removePipes() {
+        StartCoroutine("removePipesFunc");
+    }
+
+    private IEnumerator removePipesFunc() {
+        yield return new WaitForSeconds(1f);
+
+        int childCount = transform.childCount;
+
+        // Starts at 1 to keep the original first child, which extendPipe clones from.
+        for (int i = 1; i < childCount; i++) {
+            GameObject pipeChild = transform.GetChild(i).gameObject;
+            Destroy(pipeChild);
+        }
+    }
+}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Start is empty, so this component adds no behavior.
+/// </summary>
+public class TubeController : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}
