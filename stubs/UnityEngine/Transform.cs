@@ -1,0 +1,113 @@
+// Stand-in for Unity's Transform (not rebuilt): the parent/child tree with TRS maths in Unity's
+// conventions (left-handed, Euler order Z, X, Y, angles read back in 0..360).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space { World, Self }
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform parentT;
+		internal List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+		public Transform root { get { return parentT == null ? this : parentT.root; } }
+		public int childCount { get { return children.Count; } }
+		public int GetChildCount() { return children.Count; }
+		public Transform GetChild(int i) { return children[i]; }
+		public Transform Find(string n)
+		{
+			var t = this;
+			foreach (var part in n.Split('/')) { t = t.children.Find(c => c.gameObject.name == part); if (t == null) return null; }
+			return t;
+		}
+		public Transform FindChild(string n) { return Find(n); }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
+		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
+			bool was = gameObject.activeInHierarchy;
+			if (parentT != null) parentT.children.Remove(this);
+			parentT = p;
+			if (p != null) p.children.Add(this);
+			if (worldPositionStays)
+			{
+				position = pos; rotation = rot;
+				var ps = p == null ? Vector3.one : p.lossyScale;
+				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
+			bool now = gameObject.activeInHierarchy;
+			if (was && !now) Engine.OnDeactivated(gameObject);
+			if (!was && now) Engine.OnActivated(gameObject);
+		}
+		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
+
+		public Vector3 position
+		{
+			get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
+			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
+			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			var v = localPosition + localRotation * Vector3.Scale(localScale, p);
+			return parentT == null ? v : parentT.TransformPoint(v);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			var v = parentT == null ? p : parentT.InverseTransformPoint(p);
+			v = Quaternion.Inverse(localRotation) * (v - localPosition);
+			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+
+		public void Translate(Vector3 d) { Translate(d, Space.Self); }
+		public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(Vector3 euler, Space space)
+		{
+			var q = Quaternion.Euler(euler);
+			if (space == Space.Self) localRotation = localRotation * q;
+			else rotation = q * rotation;
+		}
+		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			var q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+		public void LookAt(Transform t) { LookAt(t.position); }
+		public void LookAt(Vector3 p) { LookAt(p, Vector3.up); }
+		public void LookAt(Vector3 p, Vector3 up) { var d = p - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, up); }
+	}
+
+	public class RectTransform : Transform
+	{
+		public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
+		public Vector2 sizeDelta = new Vector2(100, 100);
+		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+	}
+}
