@@ -219,6 +219,8 @@ namespace UnityEngine
 		static float fixedTime;
 		public static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		public static int loadedLevel = -1;
+		/// <summary>Every object of the loaded scene, active or not.</summary>
+		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed).ToArray(); } }
 		/// <summary>Called once a frame after the scripts' Update (the tween library's update).</summary>
 		public static event Action onUpdate;
 		/// <summary>Called when a scene is unloaded.</summary>
@@ -239,6 +241,20 @@ namespace UnityEngine
 				if (mb.go.activeInHierarchy) Awake(mb);
 		}
 		internal static void RequestLoad(int index) { pendingLevel = index; }
+
+		/// <summary>Builds an asset (a prefab): an object tree outside every scene, found by no lookup, copied by Instantiate.</summary>
+		public static GameObject Asset(Func<GameObject> build)
+		{
+			bool was = loading;
+			loading = true;
+			GameObject g;
+			try { g = build(); } finally { loading = was; }
+			var tree = new HashSet<GameObject>();
+			Mark(g.tr, tree);
+			objects.RemoveAll(tree.Contains);
+			behaviours.RemoveAll(b => tree.Contains(b.go));
+			return g;
+		}
 
 		internal static void Register(MonoBehaviour mb)
 		{
@@ -394,9 +410,9 @@ namespace UnityEngine
 			if (o is null || o.destroyed) return;
 			if (o is GameObject g)
 			{
-				foreach (var ch in g.tr.children.ToArray()) DestroyNow(ch.gameObject);
-				foreach (var c in g.components.ToArray()) DestroyNow(c);
 				g.destroyed = true;
+				foreach (var ch in g.tr.children.ToArray()) DestroyNow(ch.gameObject);
+				foreach (var c in g.components.ToArray()) if (c is Transform) c.destroyed = true; else DestroyNow(c);
 				if (g.tr.parent != null) g.tr.parent.children.Remove(g.tr);
 				objects.Remove(g);
 			}

@@ -124,7 +124,7 @@ namespace UnityEngine
 			}
 			set { this = Euler(value); }
 		}
-		static float Wrap(double r) { float d = (float)(r * Deg) % 360f; if (d < 0) d += 360f; if (d >= 359.9999f) d = 0; return d; }
+		static float Wrap(double r) { float d = (float)(r * Deg) % 360f; if (d < 0) d += 360f; if (d >= 359.9999f || d == 0) d = 0; return d; }
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
