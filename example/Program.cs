@@ -75,6 +75,7 @@ static class Program
 				if (g == null) return;
 				var col = g.GetComponent<Collider>();
 				var at = Camera.main.WorldToScreenPoint(col != null ? col.bounds.center : g.transform.position);
+				if (at.z <= 0 || at.x < 0 || at.y < 0 || at.x > Screen.width || at.y > Screen.height) { Console.WriteLine("tap " + w[1] + ": not on screen"); return; }
 				RaycastHit hit;
 				bool hitSomething = Physics.Raycast(Camera.main.ScreenPointToRay(at), out hit);
 				Console.WriteLine("tap " + w[1] + " at " + at + (hitSomething ? " hits " + hit.transform.name : " hits nothing"));
@@ -133,8 +134,10 @@ static class Program
 		string text = g.GetComponent<TextMesh>()?.text ?? g.GetComponent<UnityEngine.UI.Text>()?.text;
 		var r = g.GetComponent<Renderer>();
 		var cg = g.GetComponent<CanvasGroup>();
+		var line = g.GetComponent<LineRenderer>();
 		Console.WriteLine("show " + what + ": active=" + g.activeInHierarchy + " pos=" + t.position + " euler=" + t.eulerAngles + " scale=" + t.localScale
 			+ (r != null ? " renderer=" + r.enabled + (r.sharedMaterial != null ? " color=" + r.sharedMaterial.color : "") : "")
+			+ (line != null ? " points=" + line.positionCount : "")
 			+ (cg != null ? " alpha=" + cg.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "")
 			+ (text != null ? " text=\"" + text.Replace("\n", "\\n") + "\"" : ""));
 	}

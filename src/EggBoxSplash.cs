@@ -27,6 +27,8 @@ public class EggBoxSplash : MonoBehaviour {
 		linerend = tounge.GetComponent<LineRenderer> ();
 		anim = GetComponentInChildren<Animator> ();
 		anim.speed = 4f;
+		StartCoroutine (runEatAnim ());
+		StartCoroutine (runToungeAnim ());
 	}
 		
 

@@ -1,0 +1,58 @@
+// Starts the built example as a fresh process, as a player launches the game, and feeds it typed commands.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+public class GameRun
+{
+	public string Data = Path.Combine(Path.GetTempPath(), "sdd-test-" + Guid.NewGuid().ToString("N"));
+	public string Output = "";
+
+	/// <summary>One launch with the commands (one a line); returns what it printed.</summary>
+	public string Launch(string commands, int seed = 1, int scene = 0)
+	{
+		var psi = new ProcessStartInfo("dotnet", $"example.dll --data \"{Data}\" --seed {seed} --scene {scene}")
+		{
+			WorkingDirectory = AppContext.BaseDirectory,
+			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
+		};
+		psi.Environment["DOTNET_CLI_UI_LANGUAGE"] = "en";
+		psi.Environment["LANG"] = "en_US.UTF-8";
+		using (var p = Process.Start(psi))
+		{
+			p.StandardInput.Write(commands.Replace("; ", "\n").Replace(";", "\n") + "\n");
+			p.StandardInput.Close();
+			Output = p.StandardOutput.ReadToEnd();
+			if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(Output); }
+		}
+		return Output;
+	}
+
+	/// <summary>A saved PlayerPrefs value, or null.</summary>
+	public string Pref(string key)
+	{
+		var f = Path.Combine(Data, "PlayerPrefs.txt");
+		if (!File.Exists(f)) return null;
+		foreach (var line in File.ReadAllLines(f))
+		{
+			var p = line.Split('\t');
+			if (p[1] == key) return p[2];
+		}
+		return null;
+	}
+
+	/// <summary>The values `show NAME` printed for a field such as pos or text, in order.</summary>
+	public System.Collections.Generic.List<string> Shown(string name, string field)
+	{
+		var all = new System.Collections.Generic.List<string>();
+		foreach (var line in Output.Split('\n'))
+			if (line.StartsWith("show " + name + ": "))
+			{
+				int i = line.IndexOf(" " + field + "=");
+				if (i < 0) continue;
+				var rest = line.Substring(i + field.Length + 2);
+				all.Add(rest.StartsWith("\"") ? rest.Substring(1, rest.IndexOf('"', 1) - 1) : rest.StartsWith("(") ? rest.Substring(0, rest.IndexOf(')') + 1) : rest.Split(' ')[0].Trim());
+			}
+		return all;
+	}
+}
