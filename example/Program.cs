@@ -33,12 +33,17 @@ static class Program
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
 			if (w[0] == "quit") break;
+			bool lift = holding;
 			try { Run(w); }
 			catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException) { Console.WriteLine("bad command: " + line); }
+			if (lift) { holding = false; Input.TouchUp(); Frames(2 / 60f); }
 		}
 		Engine.Quit();
 		return 0;
 	}
+
+	/// <summary>A held finger lifts after the command that follows the hold (a contact typed next happens while holding).</summary>
+	static bool holding;
 
 	static void Load(int scene)
 	{
@@ -88,8 +93,7 @@ static class Program
 			case "hold":
 				Input.TouchDown(new Vector3(1, 1, 0));
 				Frames(F(w[1]));
-				Input.TouchUp();
-				Frames(2 / 60f);
+				holding = true;
 				break;
 			case "contact":
 			{
@@ -137,6 +141,7 @@ static class Program
 		var line = g.GetComponent<LineRenderer>();
 		Console.WriteLine("show " + what + ": active=" + g.activeInHierarchy + " pos=" + t.position + " euler=" + t.eulerAngles + " scale=" + t.localScale
 			+ (r != null ? " renderer=" + r.enabled + (r.sharedMaterial != null ? " color=" + r.sharedMaterial.color : "") : "")
+			+ (t.childCount > 0 ? " children=" + t.childCount : "")
 			+ (line != null ? " points=" + line.positionCount : "")
 			+ (cg != null ? " alpha=" + cg.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "")
 			+ (text != null ? " text=\"" + text.Replace("\n", "\\n") + "\"" : ""));

@@ -112,7 +112,7 @@ static class Scenes
 		rec.m_Width = 64; rec.m_Height = 64; rec.m_FramePerSecond = 10; rec.m_BufferSize = 2f;
 		hsCam.AddComponent<HSCamScript>();
 		Label("hsName1", hsCam); Label("hsName2", hsCam);
-		Label("label", O("newhighscore", hsCam));
+		Label("newhighscoreLabel", O("newhighscore", hsCam));
 
 		// Menu and its buttons.
 		var menu = O("Menu", null, "Menu", 0, 28, 0);
@@ -319,7 +319,7 @@ static class Scenes
 			var p = Panel(n, settings, b, y);
 			O("sound_on", p).AddComponent<SpriteRenderer>(); O("sound_off", p).AddComponent<SpriteRenderer>();
 		}
-		Mesh(O("gameoverbackgroundcolor", null, "gameoverbackgroundcolor", 0, 30, 30));
+		Mesh(O("gameoverbackgroundcolor", null, "gameoverbackgroundcolor", 0, 30, 30)).GetComponent<Renderer>().sharedMaterial.color = new Color(0, 0, 0, 0.7f);
 		var languages = O("languageMenu", null, "languageMenu", 70, 30, 0);
 		Button("en", languages, "languageButtons", 0, 1);
 		Button("fr", languages, "languageButtons", 0, -1);

@@ -265,6 +265,7 @@ namespace UnityEngine
 		{
 			if (mb.awoken) return;
 			mb.awoken = true;
+
 			Call(mb, "Awake", null, false);
 			if (mb.isEnabled && mb.go.activeInHierarchy) Call(mb, "OnEnable", null, false);
 		}
@@ -444,12 +445,13 @@ namespace UnityEngine
 			try { copy = CopyTree(src.tr, null, map).gameObject; }
 			finally { loading = was; }
 			foreach (var pair in map)
-				if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
+				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
 			copy.tr.SetParent(null, false);
 			copy.tr.localPosition = pos ?? src.tr.position;
 			copy.tr.localRotation = rot ?? src.tr.rotation;
 			copy.tr.localScale = src.tr.localScale;
+
 			if (!loading && copy.activeInHierarchy) OnActivated(copy);
 			return copy;
 		}
