@@ -139,10 +139,12 @@ static class Program
 		var r = g.GetComponent<Renderer>();
 		var cg = g.GetComponent<CanvasGroup>();
 		var line = g.GetComponent<LineRenderer>();
+		var ps = g.GetComponent<ParticleSystem>();
 		Console.WriteLine("show " + what + ": active=" + g.activeInHierarchy + " pos=" + t.position + " euler=" + t.eulerAngles + " scale=" + t.localScale
 			+ (r != null ? " renderer=" + r.enabled + (r.sharedMaterial != null ? " color=" + r.sharedMaterial.color : "") : "")
 			+ (t.childCount > 0 ? " children=" + t.childCount : "")
 			+ (line != null ? " points=" + line.positionCount : "")
+			+ (ps != null ? " particles=" + ps.particleCount : "")
 			+ (cg != null ? " alpha=" + cg.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "")
 			+ (text != null ? " text=\"" + text.Replace("\n", "\\n") + "\"" : ""));
 	}

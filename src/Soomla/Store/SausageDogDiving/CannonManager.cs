@@ -92,14 +92,11 @@ namespace Soomla.Store.SausageDogDiving {
 			coinParticles = GameObject.FindGameObjectWithTag("coinParticles");
 
 			HeyzapAds.Start ("YOUR_HEYZAP_PUBLISHER_ID", 0);
-			// Only a completed rewarded ad grants coins: 20 are added to the balance, then the
-			// same number of particles fly into the counter.
+			// Only a completed rewarded ad grants coins: 20 particles start from the balance
+			// before the reward, then the 20 coins are added to it.
 			HZIncentivizedAd.AdDisplayListener listener = delegate(string adState, string adTag) {
 				if ( adState.Equals("incentivized_result_complete") ) {
 
-					StoreInventory.GiveItem ("currency_coins", 20);
-					
-					
 					CoinParticleScript script = coinParticles.GetComponent <CoinParticleScript>();
 					ParticleSystem system = coinParticles.GetComponent <ParticleSystem>();
 					// With multi 1 and 20 particles, each particle that arrives adds 1 to the
@@ -113,6 +110,7 @@ namespace Soomla.Store.SausageDogDiving {
 					system.emissionRate = lol;
 					
 					script.startPlaying();
+					StoreInventory.GiveItem ("currency_coins", 20);
 					
 				}
 				if ( adState.Equals("incentivized_result_incomplete") ) {

@@ -161,7 +161,7 @@ namespace Soomla.Store.SausageDogDiving {
 				
 				// Each frame a particle moves deltaTime*10 of the way to the coin, slowing as it
 				// nears.
-				for (int i=0; i <= particleCount; i++){
+				for (int i=0; i <= particleCount && i < emittedParticles.Length; i++){
 					emittedParticles[i].velocity = Vector3.zero;
 					emittedParticles[i].position = Vector3.Lerp(emittedParticles[i].position,
 					                                            coinsPoint,

@@ -78,12 +78,12 @@ public class RaceWon : MonoBehaviour
 
 	void loadCharSelScene()
 	{
+		GameObject buyBtn = GameObject.FindGameObjectWithTag ("buyButton");
+		buyBtn.SendMessage ("loadCharSelectScene");
+
 		GameObject scrollSnap = GameObject.FindGameObjectWithTag ("scrollSnap");
 		UnityEngine.UI.Extensions.HorizontalScrollSnap snapScript = scrollSnap.GetComponent<UnityEngine.UI.Extensions.HorizontalScrollSnap> ();
 		snapScript.SetPage (charNum);
-
-		GameObject buyBtn = GameObject.FindGameObjectWithTag ("buyButton");
-		buyBtn.SendMessage ("loadCharSelectScene");
 	}
 
 	public void reset()
