@@ -11,8 +11,12 @@ static class Scenes
 {
 	const int Characters = 36;
 
+	/// <summary>Where the game's world stands: the camera looks at x 80 (the language menu counts as open past x 70).</summary>
+	const float WorldX = 80f;
+
 	static GameObject O(string name, GameObject parent = null, string tag = null, float x = 0, float y = 0, float z = 0)
 	{
+		if (parent == null && !splash) x += WorldX;
 		var g = new GameObject(name);
 		if (tag != null) g.tag = tag;
 		if (parent != null) g.transform.SetParent(parent.transform, false);
@@ -86,8 +90,11 @@ static class Scenes
 			Resources.assets[f] = new Font { name = f, material = new Material { name = f } };
 	}
 
+	static bool splash;
+
 	static void Splash()
 	{
+		splash = true;
 		var cam = O("SplashCam", null, "SplashCam", 0, 0, -10);
 		cam.AddComponent<Camera>();
 		O("Splash").AddComponent<SplashScreen>();
@@ -101,6 +108,7 @@ static class Scenes
 
 	static void Game()
 	{
+		splash = false;
 		// Cameras: the game camera looks along +z at the play area; the world's UI stands at z 0.
 		var mainCam = O("MainCamera", null, "MainCamera", 0, 36, -65);
 		mainCam.AddComponent<Camera>();
@@ -123,7 +131,7 @@ static class Scenes
 		Button("sharebutton", menu, "bottomButtons", 4, -2);
 		var arrow = O("popuparrow", O("popupanchor", menu, null, 8, -2));
 		Button("popupbutton", arrow, "bottomButtons", 0, 0);
-		var popup = O("menupopup", menu, null, 8, -2, 0.5f);
+		var popup = O("menupopup", menu, null, 8, -0.5f, -0.5f);
 		Button("leaderbutton", popup, "bottomButtons", 0, 0);
 		Button("settingsbutton", popup, "bottomButtons", 0, 0);
 
@@ -320,7 +328,7 @@ static class Scenes
 			O("sound_on", p).AddComponent<SpriteRenderer>(); O("sound_off", p).AddComponent<SpriteRenderer>();
 		}
 		Mesh(O("gameoverbackgroundcolor", null, "gameoverbackgroundcolor", 0, 30, 30)).GetComponent<Renderer>().sharedMaterial.color = new Color(0, 0, 0, 0.7f);
-		var languages = O("languageMenu", null, "languageMenu", 70, 30, 0);
+		var languages = O("languageMenu", null, "languageMenu", -10, 30, 0);
 		Button("en", languages, "languageButtons", 0, 1);
 		Button("fr", languages, "languageButtons", 0, -1);
 

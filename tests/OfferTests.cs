@@ -23,7 +23,7 @@ public class OfferTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstGameOver + "show freegift_notification; tap giftnotificationbutton; wait 2; show prezzie; tap buyButton; wait 2; show present_top; wait 1.5; show present_top; show giftCoinText; wait 4.5; show GOCoinsText; tap buyButton; wait 2; show storebutton");
-		Assert.StartsWith("(0.00,", g.Shown("freegift_notification", "pos")[0]);
+		Assert.StartsWith("(80.00,", g.Shown("freegift_notification", "pos")[0]);
 		Assert.Equal("True", g.Shown("prezzie", "active")[0]);
 		Assert.NotEqual(g.Shown("present_top", "pos")[0], g.Shown("present_top", "pos")[1]);
 		int gift = int.Parse(g.Shown("giftCoinText", "text")[0]);
@@ -41,12 +41,12 @@ public class OfferTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstGameOver + Gift + NextGameOver + "show freegift_notification");
-		Assert.DoesNotMatch(@"^\(0\.00,", g.Shown("freegift_notification", "pos")[0]);
+		Assert.DoesNotMatch(@"^\(80\.00,", g.Shown("freegift_notification", "pos")[0]);
 		foreach (var (wait, multiplier) in new[] { ("00:06:00", "6"), ("00:30:00", "30"), ("01:00:00", "60"), ("03:00:00", "180"), ("06:00:00", "360"), ("06:00:00", "360") })
 		{
 			GiftIsDue(g);
 			g.Launch(FirstGameOver + "show freegift_notification; " + Gift);
-			Assert.StartsWith("(0.00,", g.Shown("freegift_notification", "pos")[0]);
+			Assert.StartsWith("(80.00,", g.Shown("freegift_notification", "pos")[0]);
 			Assert.Contains("Notification scheduled in " + wait + ":", g.Output);
 			Assert.Equal(multiplier, g.Pref("timeMultiplier"));
 		}
@@ -57,7 +57,7 @@ public class OfferTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstGameOver + "show watchvideo_notification; tap videonotificationbutton; wait 0.5; show coinParticles; wait 5; show GOCoinsText");
-		Assert.StartsWith("(0.00,", g.Shown("watchvideo_notification", "pos")[0]);
+		Assert.StartsWith("(80.00,", g.Shown("watchvideo_notification", "pos")[0]);
 		Assert.Contains("Heyzap: test ad played", g.Output);
 		Assert.Equal("20", g.Shown("coinParticles", "particles")[0]);
 		Assert.Equal(20, Coins(g));
@@ -69,13 +69,13 @@ public class OfferTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstGameOver + Gift + NextGameOver + "show getdogs_notification; tap dogsnotificationbutton; wait 2; show Track; tap buyButton; wait 1; show Track; contact racer(Clone) Track; wait 0.5; contact racer(Clone) FinishLine; wait 2; show content; show charSelectMenu; wait 15; show racer(Clone)", seed: 3);
-		Assert.StartsWith("(0.00,", g.Shown("getdogs_notification", "pos")[0]);
+		Assert.StartsWith("(80.00,", g.Shown("getdogs_notification", "pos")[0]);
 		Assert.Equal("True", g.Shown("Track", "active")[0]);
 		Assert.Equal(8, g.Output.Split('\n').Count(l => l == "bouncenum is 1"));
 		Assert.Contains("bouncenum is 2", g.Output);
 		Assert.Equal(229 - 100, Coins(g));
 		Assert.Contains("char_2\t1", Store(g));
-		Assert.Equal("(-8.00, 46.00, 0.00)", g.Shown("content", "pos")[0]);
+		Assert.Equal("(72.00, 46.00, 0.00)", g.Shown("content", "pos")[0]);
 		Assert.Equal("True", g.Shown("charSelectMenu", "active")[0]);
 		Assert.Contains("show racer(Clone): no such object", g.Output);
 	}
@@ -85,7 +85,7 @@ public class OfferTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstGameOver + "show getdogs_notification; send buyButton loadRacingScene; wait 2; tap buyButton; wait 1; show racer(Clone)");
-		Assert.StartsWith("(40.00,", g.Shown("getdogs_notification", "pos")[0]);
+		Assert.StartsWith("(120.00,", g.Shown("getdogs_notification", "pos")[0]);
 		Assert.Contains("show racer(Clone): no such object", g.Output);
 		Assert.DoesNotContain("currency_coins\t-", Store(g));
 		Assert.DoesNotContain("bouncenum", g.Output);

@@ -14,7 +14,7 @@ public class RoundTests
 		Assert.Equal("HOLD TO DIVE", g.Shown("holdLabel", "text")[0]);
 		Assert.Equal("True", g.Shown("tutorialclock", "active")[0]);
 		Assert.NotEqual(g.Shown("holdLabel", "pos")[0], g.Shown("holdLabel", "pos")[1]);
-		Assert.NotEqual("(-8.00, 3.00, 20.00)", g.Shown("Dog", "pos")[0]);
+		Assert.NotEqual("(72.00, 3.00, 20.00)", g.Shown("Dog", "pos")[0]);
 		Assert.Contains("fastthoop", g.Output);
 		Assert.Equal(new[] { "0", "1" }, g.Shown("GOScore", "text"));
 		Assert.Equal("2", g.Shown("pipeBottom", "children")[0]);
@@ -33,9 +33,9 @@ public class RoundTests
 		Assert.Equal("1", g.Shown("GOHighScore", "text")[0]);
 		Assert.Equal("True", g.Shown("storebutton", "renderer")[0]);
 		Assert.Equal("True", g.Shown("gameoverbackgroundcolor", "active")[0]);
-		Assert.StartsWith("(0.00,", g.Shown("watchvideo_notification", "pos")[0]);
-		Assert.StartsWith("(40.00,", g.Shown("getdogs_notification", "pos")[0]);
-		Assert.NotEqual("(-6.00, 30.00, -5.00)", g.Shown("photo", "pos")[0]);
+		Assert.StartsWith("(80.00,", g.Shown("watchvideo_notification", "pos")[0]);
+		Assert.StartsWith("(120.00,", g.Shown("getdogs_notification", "pos")[0]);
+		Assert.NotEqual("(74.00, 30.00, -5.00)", g.Shown("photo", "pos")[0]);
 		Assert.DoesNotContain("Social: ReportScore", g.Output);
 		Assert.Equal("0", g.Shown("GOScore", "text")[0]);
 	}
