@@ -140,11 +140,13 @@ static class Program
 		var cg = g.GetComponent<CanvasGroup>();
 		var line = g.GetComponent<LineRenderer>();
 		var ps = g.GetComponent<ParticleSystem>();
+		var image = g.GetComponent<UnityEngine.UI.RawImage>();
 		Console.WriteLine("show " + what + ": active=" + g.activeInHierarchy + " pos=" + t.position + " euler=" + t.eulerAngles + " scale=" + t.localScale
 			+ (r != null ? " renderer=" + r.enabled + (r.sharedMaterial != null ? " color=" + r.sharedMaterial.color : "") : "")
 			+ (t.childCount > 0 ? " children=" + t.childCount : "")
 			+ (line != null ? " points=" + line.positionCount : "")
 			+ (ps != null ? " particles=" + ps.particleCount : "")
+			+ (image != null ? " texture=" + (image.texture != null ? image.texture.name : "none") : "")
 			+ (cg != null ? " alpha=" + cg.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "")
 			+ (text != null ? " text=\"" + text.Replace("\n", "\\n") + "\"" : ""));
 	}

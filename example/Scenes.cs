@@ -337,8 +337,12 @@ static class Scenes
 		var settingsCanvas = UI("SettingsCanvas", O("SettingsRoot"));
 		settingsCanvas.AddComponent<SettingsCanvasScript>();
 		var mute = UI("muteAudioButton", settingsCanvas, "muteAudioButton");
-		mute.AddComponent<RawImage>(); UIText("label", mute);
-		UIText("label", UI("RestorePurBtn", settingsCanvas));
+		mute.AddComponent<RawImage>(); UIText("muteAudioLabel", mute);
+		UIText("restorePurLabel", UI("RestorePurBtn", settingsCanvas));
+		var settingsScript = settingsCanvas.GetComponent<SettingsCanvasScript>();
+		settingsScript.mute_button_on = new Texture2D(1, 1) { name = "mute_button_on" };
+		settingsScript.mute_button_off = new Texture2D(1, 1) { name = "mute_button_off" };
+		foreach (var code in new[] { "en", "fr" }) UI(code, settingsCanvas).AddComponent<Button>();
 		O("FPS").AddComponent<FPSDisplay>();
 		var planet = O("planet", null, null, 20, 120, 80);
 		Mesh(planet).GetComponent<Renderer>();

@@ -40,13 +40,13 @@ public class SettingsCanvasScript : MonoBehaviour
     void OnChangeLanguage(LanguageManager thisLanguageManager)
     {
         restorePurText.text = thisLanguageManager.GetTextValue("Settings.RestorePurchases");
+        soundontext = thisLanguageManager.GetTextValue("Settings.SoundOn");
+        soundofftext = thisLanguageManager.GetTextValue("Settings.SoundOff");
         if (isAudioMuted != 1) {
-            soundontext = thisLanguageManager.GetTextValue("Settings.SoundOn");
             audioText.text = soundontext;
             muteAudioButton.texture = mute_button_off;
         }
         else {
-            soundofftext = thisLanguageManager.GetTextValue("Settings.SoundOff");
             audioText.text = soundofftext;
             muteAudioButton.texture = mute_button_on;
         }
@@ -66,13 +66,13 @@ public class SettingsCanvasScript : MonoBehaviour
         if (isAudioMuted != 1)
         {
            
-            audioText.text = soundontext;
+            audioText.text = soundofftext;
             isAudioMuted = 1;
             muteAudioButton.texture = mute_button_on;
         }
         else {
            
-            audioText.text = soundofftext;
+            audioText.text = soundontext;
             isAudioMuted = 0;
             muteAudioButton.texture = mute_button_off;
         }

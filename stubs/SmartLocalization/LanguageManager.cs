@@ -18,7 +18,8 @@ namespace SmartLocalization
 	public class LanguageManager
 	{
 		static LanguageManager instance;
-		public static LanguageManager Instance { get { return instance ?? (instance = new LanguageManager()); } }
+		/// <summary>The manager, created with the default language (English) loaded.</summary>
+		public static LanguageManager Instance { get { if (instance == null) { instance = new LanguageManager(); instance.Load("en"); } return instance; } }
 		public event ChangeLanguageEventHandler OnChangeLanguage;
 		public SmartCultureInfo CurrentlyLoadedCulture { get; private set; }
 		Dictionary<string, string> texts = new Dictionary<string, string>();
@@ -28,7 +29,17 @@ namespace SmartLocalization
 		/// <summary>Loads that language's texts and tells every listener; a language with no data keeps the current one.</summary>
 		public void ChangeLanguage(string code)
 		{
-			if (!File.Exists(PathOf(code))) { Debug.LogError("SmartLocalization: no language data for " + code); return; }
+			if (File.Exists(PathOf(code))) Load(code);
+			else Debug.LogError("SmartLocalization: no language data for " + code + ", keeping " + CurrentlyLoadedCulture.languageCode);
+			foreach (var h in OnChangeLanguage?.GetInvocationList() ?? new Delegate[0])
+			{
+				if (h.Target is UnityEngine.Object o && o == null) continue;
+				try { ((ChangeLanguageEventHandler)h)(this); } catch (Exception ex) { Engine.LogException(ex); }
+			}
+		}
+
+		void Load(string code)
+		{
 			var t = new Dictionary<string, string>();
 			foreach (var line in File.ReadAllLines(PathOf(code)))
 			{
@@ -37,13 +48,7 @@ namespace SmartLocalization
 			}
 			texts = t;
 			CurrentlyLoadedCulture = new SmartCultureInfo(code);
-			foreach (var h in OnChangeLanguage?.GetInvocationList() ?? new Delegate[0])
-			{
-				if (h.Target is UnityEngine.Object o && o == null) continue;
-				try { ((ChangeLanguageEventHandler)h)(this); } catch (Exception ex) { Engine.LogException(ex); }
-			}
 		}
-		public bool IsLanguageSupported(string code) { return File.Exists(PathOf(code)); }
 		public string GetTextValue(string key) { return texts.TryGetValue(key, out var v) ? v : null; }
 	}
 }

@@ -304,7 +304,8 @@ namespace UnityEngine
 			var m = FindMethod(mb.GetType(), name, args?.Length ?? 0);
 			if (m == null && anyArity) m = FindMethod(mb.GetType(), name, args == null ? 1 : 0);
 			if (m == null) return false;
-			var a = m.GetParameters().Length == 0 ? null : (args ?? new object[] { null });
+			var ps = m.GetParameters();
+			var a = ps.Length == 0 ? null : (args ?? new object[] { null }).Select((v, i) => Convert(v, ps[i].ParameterType)).ToArray();
 			try
 			{
 				var r = m.Invoke(mb, a);
@@ -312,6 +313,14 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException ex) { LogException(ex.InnerException); }
 			return true;
+		}
+		/// <summary>An event's argument as the method takes it: a typed value from text, or the named object's component.</summary>
+		static object Convert(object v, Type t)
+		{
+			if (!(v is string s) || t == typeof(string) || t == typeof(object)) return v;
+			if (typeof(Component).IsAssignableFrom(t)) return objects.Where(g => g.name == s).Select(g => g.GetComponent(t)).FirstOrDefault(c => c != null);
+			if (t == typeof(GameObject)) return GameObject.Find(s);
+			return System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		public static void LogException(Exception ex) { Console.WriteLine("Exception: " + ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace); }
 
