@@ -9,7 +9,7 @@ public class GameRun
 	public string Output = "";
 
 	/// <summary>One launch with the commands (one a line); returns what it printed.</summary>
-	public string Launch(string commands, int seed = 1, int scene = 0)
+	public string Launch(string commands, int seed = 1, int scene = 0, string culture = "en_US.UTF-8")
 	{
 		var psi = new ProcessStartInfo("dotnet", $"example.dll --data \"{Data}\" --seed {seed} --scene {scene}")
 		{
@@ -17,7 +17,7 @@ public class GameRun
 			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
 		};
 		psi.Environment["DOTNET_CLI_UI_LANGUAGE"] = "en";
-		psi.Environment["LANG"] = "en_US.UTF-8";
+		psi.Environment["LANG"] = psi.Environment["LC_ALL"] = culture;
 		using (var p = Process.Start(psi))
 		{
 			p.StandardInput.Write(commands.Replace("; ", "\n").Replace(";", "\n") + "\n");
