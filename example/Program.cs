@@ -55,9 +55,9 @@ static class Program
 	{
 		for (int n = (int)Math.Round(seconds * 60f); n > 0; n--)
 		{
-			int before = Engine.loadedLevel;
+			int before = Engine.loadCount;
 			Engine.Frame();
-			if (Engine.loadedLevel != before) Console.WriteLine("scene " + Engine.loadedLevel + " loaded at t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+			if (Engine.loadCount != before) Console.WriteLine("scene " + Engine.loadedLevel + " loaded at t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -111,7 +111,7 @@ static class Program
 			}
 			case "send":
 			{
-				var g = Find(w[1]);
+				var g = GameObject.Find(w[1]) ?? GameObject.FindGameObjectWithTag(w[1]) ?? Engine.Objects.FirstOrDefault(o => o.name == w[1]) ?? Find(w[1]);
 				if (g != null) Engine.Send(g, w[2], w.Length > 3 ? (object)string.Join(" ", w.Skip(3)) : null);
 				Frames(1 / 60f);
 				break;
@@ -141,11 +141,16 @@ static class Program
 		var line = g.GetComponent<LineRenderer>();
 		var ps = g.GetComponent<ParticleSystem>();
 		var image = g.GetComponent<UnityEngine.UI.RawImage>();
+		var cam = g.GetComponent<Camera>();
 		Console.WriteLine("show " + what + ": active=" + g.activeInHierarchy + " pos=" + t.position + " euler=" + t.eulerAngles + " scale=" + t.localScale
-			+ (r != null ? " renderer=" + r.enabled + (r.sharedMaterial != null ? " color=" + r.sharedMaterial.color : "") : "")
+			+ (r != null ? " renderer=" + r.enabled + (r.sharedMaterial != null ? " material=" + r.sharedMaterial.name + " color=" + r.sharedMaterial.color : "") : "")
 			+ (t.childCount > 0 ? " children=" + t.childCount : "")
 			+ (line != null ? " points=" + line.positionCount : "")
 			+ (ps != null ? " particles=" + ps.particleCount : "")
+			+ (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null ? " mainTexture=" + r.sharedMaterial.mainTexture.width + "x" + r.sharedMaterial.mainTexture.height : "")
+			+ (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTextureOffset != Vector2.zero ? " offset=" + (Vector3)r.sharedMaterial.mainTextureOffset : "")
+			+ (cam != null ? " fog=" + RenderSettings.fog + " fogColor=" + RenderSettings.fogColor + " fogEnd=" + RenderSettings.fogEndDistance.ToString("0.0", CultureInfo.InvariantCulture)
+				+ string.Concat(Shader.globals.Select(p => " " + p.Key + "=" + p.Value.ToString("0.0000", CultureInfo.InvariantCulture))) : "")
 			+ (image != null ? " texture=" + (image.texture != null ? image.texture.name : "none") : "")
 			+ (cg != null ? " alpha=" + cg.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "")
 			+ (text != null ? " text=\"" + text.Replace("\n", "\\n") + "\"" : ""));

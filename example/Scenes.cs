@@ -375,6 +375,7 @@ static class Scenes
 		cannonManager.center = center; cannonManager.tube = tube; cannonManager.floor = floor;
 		cannonManager.canvas = hud.GetComponent<Canvas>();
 		floorScript.notificationController = controller;
+		floorScript.GOCanvas = hud.GetComponent<Canvas>();
 		floorScript.thuds = new[] { Clip("thud") };
 		floorScript.moveUpDistance = 4f;
 		floorScript.coin = Engine.Asset(() =>

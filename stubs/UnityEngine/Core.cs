@@ -218,7 +218,7 @@ namespace UnityEngine
 		static int pendingLevel = -1;
 		static float fixedTime;
 		public static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-		public static int loadedLevel = -1;
+		public static int loadedLevel = -1, loadCount;
 		/// <summary>Every object of the loaded scene, active or not.</summary>
 		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed).ToArray(); } }
 		/// <summary>Called once a frame after the scripts' Update (the tween library's update).</summary>
@@ -237,6 +237,7 @@ namespace UnityEngine
 			loading = true;
 			try { scenes[index](); } finally { loading = false; }
 			loadedLevel = index;
+			loadCount++;
 			foreach (var mb in behaviours.ToArray())
 				if (mb.go.activeInHierarchy) Awake(mb);
 		}
@@ -327,6 +328,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
 		{
 			var c = new Coroutine { owner = owner, method = method };
+			if (!owner.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.go.name + "' is inactive!"); c.done = true; return c; }
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Step(c);

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		internal static Dictionary<string, float> globals = new Dictionary<string, float>();
+		public static Dictionary<string, float> globals = new Dictionary<string, float>();
 		public static void SetGlobalFloat(string n, float v) { globals[n] = v; }
 		public static Shader Find(string n) { return new Shader { name = n }; }
 	}

@@ -224,6 +224,7 @@ namespace UnityEngine
 	{
 		protected string cls;
 		public AndroidJavaObject(string cls, params object[] args) { this.cls = cls; Debug.Log("Android: new " + cls + "(" + Args(args) + ")"); }
+		AndroidJavaObject(string cls) { this.cls = cls; }
 		protected static string Args(object[] a) { return string.Join(", ", a.Select(x => x is AndroidJavaObject j ? j.cls : Convert.ToString(x))); }
 		public void Call(string method, params object[] args) { Debug.Log("Android: " + cls + "." + method + "(" + Args(args) + ")"); }
 		public T Call<T>(string method, params object[] args) { Call(method, args); return default(T); }

@@ -59,7 +59,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+			set { value = Quaternion.Normalize(value); localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
