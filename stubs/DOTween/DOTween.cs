@@ -85,8 +85,6 @@ namespace DG.Tweening
 			if (!completeFired) { completeFired = true; onComplete?.Invoke(); }
 			if (autoKill) killed = true;
 		}
-		public bool IsPlaying() { return playing && !killed; }
-		public bool IsActive() { return !killed; }
 	}
 
 	public class Tweener : Tween

@@ -68,7 +68,7 @@ public enum MNDialogResult { RATED, REMIND, DECLINED }
 public class MobileNativeRateUs
 {
 	public static MobileNativeRateUs open;
-	public string title, message, yes, later, no, appleId, url;
+	public string title, message, yes, later, no, appleId;
 	public event Action<MNDialogResult> OnComplete = delegate { };
 	public MobileNativeRateUs(string title, string message, string yes, string later, string no)
 	{
@@ -112,10 +112,8 @@ namespace UnityEngine.UI.Extensions
 	public class HorizontalScrollSnap : MonoBehaviour
 	{
 		public float pageWidth = 10f;
-		public int CurrentPage { get; private set; }
 		public void SetPage(int n)
 		{
-			CurrentPage = n;
 			if (transform.childCount > 0) transform.GetChild(0).localPosition = new Vector3(-n * pageWidth, 0, 0);
 		}
 	}

@@ -50,8 +50,7 @@ namespace Soomla.Store
 	public class VirtualGood : PurchasableVirtualItem { public VirtualGood(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) { } }
 	public class VirtualCurrencyPack : PurchasableVirtualItem
 	{
-		public int CurrencyAmount; public string CurrencyItemId;
-		public VirtualCurrencyPack(string name, string description, string itemId, int amount, string currencyItemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) { CurrencyAmount = amount; CurrencyItemId = currencyItemId; }
+		public VirtualCurrencyPack(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) { }
 	}
 	public class EquippableVG : VirtualGood
 	{
@@ -71,7 +70,6 @@ namespace Soomla.Store
 		public static Action<List<MarketItem>> OnMarketItemsRefreshFinished = delegate { };
 		public static Action<string> OnMarketItemsRefreshFailed = delegate { };
 		public static Action<EquippableVG> OnGoodUnEquipped = delegate { };
-		public static Action<EquippableVG> OnGoodEquipped = delegate { };
 		public static Action<PurchasableVirtualItem, string> OnItemPurchased = delegate { };
 		public static Action<bool> OnRestoreTransactionsFinished = delegate { };
 
@@ -106,7 +104,6 @@ namespace Soomla.Store
 
 	public static class SoomlaStore
 	{
-		public static bool Initialized { get; private set; }
 		/// <summary>Registers the assets and refreshes the market items (their price text comes from the asset's price).</summary>
 		public static bool Initialize(IStoreAssets assets)
 		{
@@ -116,7 +113,6 @@ namespace Soomla.Store
 			foreach (var p in assets.GetCurrencyPacks()) StoreInfo.items[p.ItemId] = p;
 			StoreInfo.categories = assets.GetCategories().ToList();
 			StoreInventory.Load();
-			Initialized = true;
 			StoreEvents.Raise(StoreEvents.OnMarketItemsRefreshStarted, h => h());
 			var market = StoreInfo.items.Values.OfType<PurchasableVirtualItem>().Select(i => i.PurchaseType).OfType<PurchaseWithMarket>().Select(m => m.MarketItem).ToList();
 			foreach (var m in market) m.MarketPriceAndCurrency = m.Price.ToString("C", CultureInfo.GetCultureInfo("en-US"));
@@ -170,7 +166,6 @@ namespace Soomla.Store
 						UnEquipVirtualGood(other);
 			equipped.Add(itemId);
 			Save();
-			StoreEvents.Raise(StoreEvents.OnGoodEquipped, h => h(good));
 		}
 		public static void UnEquipVirtualGood(string itemId)
 		{

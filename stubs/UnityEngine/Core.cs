@@ -41,10 +41,8 @@ namespace UnityEngine
 			if (t <= 0f) Engine.destroyQueue.Add(obj);
 			else Engine.invokes.Add(new Engine.Invoke { at = Time.time + t, action = () => Engine.destroyQueue.Add(obj) });
 		}
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class GameObject : Object
 	{
@@ -67,9 +65,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -109,16 +105,15 @@ namespace UnityEngine
 			foreach (var ch in t.children) Collect(ch, inactive, list);
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver, false); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver, true); }
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options, false); }
-		void SendMessage(string method, object value, SendMessageOptions options, bool hasArg)
+		public void SendMessage(string method) { SendMessage(method, null, false); }
+		public void SendMessage(string method, object value) { SendMessage(method, value, true); }
+		void SendMessage(string method, object value, bool hasArg)
 		{
 			bool received = false;
 			if (activeInHierarchy)
 				foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
 					received |= Engine.Call(mb, method, hasArg ? new[] { value } : null, true);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
@@ -128,7 +123,6 @@ namespace UnityEngine
 			return Engine.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
@@ -139,7 +133,6 @@ namespace UnityEngine
 		public Transform transform { get { return go.tr; } }
 		public new string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
@@ -164,7 +157,6 @@ namespace UnityEngine
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable", null, false);
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
 	}
 
 	public class Coroutine : YieldInstruction
@@ -195,11 +187,9 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string method) { foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.method == method)) c.done = true; }
 		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in Engine.coroutines.Where(c => c.owner == this)) c.done = true; }
 		public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Invoke { at = Time.time + time, owner = this, method = method }); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == method); }
-		public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.owner == this && i.method == method); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -365,7 +355,6 @@ namespace UnityEngine
 			float dt = 1f / 60f;
 			Time.deltaTime = dt;
 			Time.time += dt;
-			Time.frameCount++;
 			var posted = nextFrame.ToArray(); nextFrame.Clear();
 			foreach (var a in posted) Guard(a);
 			foreach (var mb in behaviours.ToArray())
@@ -396,14 +385,11 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			foreach (var o in destroyQueue.ToArray()) DestroyNow(o);
 			destroyQueue.Clear();
-			Input.EndFrame();
 			if (pendingLevel >= 0) { int l = pendingLevel; pendingLevel = -1; LoadScene(l); }
 		}
 		static void Guard(Action a) { try { a(); } catch (Exception ex) { LogException(ex); } }
 		static IEnumerable<MonoBehaviour> Live() { return behaviours.Where(mb => mb.started && mb.isEnabled && !mb.destroyed && mb.go.activeInHierarchy).ToArray(); }
 
-		/// <summary>Advances game time by whole frames.</summary>
-		public static void Advance(float seconds) { for (int n = (int)Math.Round(seconds * 60f); n > 0; n--) Frame(); }
 
 		public static void Quit()
 		{
@@ -507,7 +493,4 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
 }

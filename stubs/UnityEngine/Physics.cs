@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true, isKinematic, detectCollisions = true;
-		public float mass = 1f, drag, angularDrag = 0.05f;
 		public RigidbodyConstraints constraints;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -23,32 +22,27 @@ namespace UnityEngine
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
 			if (isKinematic) return;
-			velocity += Scaled(f, mode, mass);
+			velocity += Scaled(f, mode);
 		}
 		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z)); }
 		public void AddTorque(Vector3 t) { AddTorque(t, ForceMode.Force); }
-		public void AddTorque(Vector3 t, ForceMode mode) { if (!isKinematic) angularVelocity += Scaled(t, mode, mass); }
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.rotation * f); }
-		static Vector3 Scaled(Vector3 f, ForceMode mode, float mass)
+		public void AddTorque(Vector3 t, ForceMode mode) { if (!isKinematic) angularVelocity += Scaled(t, mode); }
+		/// <summary>The change of velocity a force makes on a body of mass 1.</summary>
+		static Vector3 Scaled(Vector3 f, ForceMode mode)
 		{
 			switch (mode)
 			{
-				case ForceMode.Force: return f * (Time.fixedDeltaTime / mass);
+				case ForceMode.Force: return f * Time.fixedDeltaTime;
 				case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
-				case ForceMode.Impulse: return f / mass;
 				default: return f;
 			}
 		}
 		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion q) { transform.rotation = q; }
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 
 		internal void Step(float dt)
 		{
 			if (isKinematic) return;
 			if (useGravity) velocity += Physics.gravity * dt;
-			velocity *= 1f / (1f + drag * dt);
 			transform.position += velocity * dt;
 			var av = angularVelocity * Mathf.Rad2Deg * dt;
 			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) av.x = 0;
@@ -66,7 +60,6 @@ namespace UnityEngine
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 		public bool isTrigger;
 		public PhysicMaterial material = new PhysicMaterial();
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 		public Rigidbody attachedRigidbody
 		{
 			get { for (var t = transform; t != null; t = t.parent) { var rb = t.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; }
@@ -89,26 +82,12 @@ namespace UnityEngine
 		public Vector3 center, size = Vector3.one;
 		internal override Bounds LocalBox() { return new Bounds(center, size); }
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center; public float radius = 0.5f;
-		internal override Bounds LocalBox() { return new Bounds(center, Vector3.one * radius * 2); }
-	}
-	public class MeshCollider : Collider
-	{
-		internal override Bounds LocalBox() { var mf = GetComponent<MeshFilter>(); return mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : base.LocalBox(); }
-	}
-
-	public class ContactPoint { public Vector3 point, normal; }
 
 	public class Collision
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts;
 	}
 
 	public struct RaycastHit
@@ -117,7 +96,6 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -152,7 +130,6 @@ namespace UnityEngine
 			}
 			return found;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { return Raycast(new Ray(origin, direction), out hit, maxDistance); }
 
 		static bool Slab(Ray r, Bounds b, out float dist)
 		{
@@ -188,7 +165,7 @@ namespace UnityEngine
 			foreach (var mb in to.GetComponents<MonoBehaviour>())
 			{
 				if (trigger) Engine.Call(mb, "OnTriggerEnter", new object[] { other }, false);
-				else Engine.Call(mb, "OnCollisionEnter", new object[] { new Collision { collider = other, contacts = new[] { new ContactPoint { point = other.transform.position } } } }, false);
+				else Engine.Call(mb, "OnCollisionEnter", new object[] { new Collision { collider = other } }, false);
 			}
 		}
 	}

@@ -13,16 +13,13 @@ namespace UnityEngine
 	{
 		public static Dictionary<string, float> globals = new Dictionary<string, float>();
 		public static void SetGlobalFloat(string n, float v) { globals[n] = v; }
-		public static Shader Find(string n) { return new Shader { name = n }; }
 	}
 
 	public class Material : Object
 	{
 		internal Dictionary<string, object> props = new Dictionary<string, object>();
-		public Shader shader;
 		public Material() { }
-		public Material(Material m) { name = m.name; shader = m.shader; props = new Dictionary<string, object>(m.props); }
-		public Material(Shader s) { shader = s; }
+		public Material(Material m) { name = m.name; props = new Dictionary<string, object>(m.props); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return props.TryGetValue("_MainTex", out var t) ? (Texture)t : null; } set { props["_MainTex"] = value; } }
 		public Vector2 mainTextureOffset { get { return props.TryGetValue("_Offset", out var t) ? (Vector2)t : Vector2.zero; } set { props["_Offset"] = value; } }
@@ -30,7 +27,6 @@ namespace UnityEngine
 		public void SetColor(string n, Color c) { props[n] = c; }
 		public float GetFloat(string n) { return props.TryGetValue(n, out var f) ? (float)f : 0f; }
 		public void SetFloat(string n, float f) { props[n] = f; }
-		public bool HasProperty(string n) { return props.ContainsKey(n); }
 	}
 
 	public class Renderer : Component
@@ -40,15 +36,12 @@ namespace UnityEngine
 		Material shared, own;
 		public int lightmapIndex = -1;
 		public Vector4 lightmapScaleOffset;
-		public int sortingOrder;
 		public Material sharedMaterial { get { return own ?? shared; } set { shared = value; own = null; } }
 		public Material material
 		{
 			get { if (own == null) own = shared == null ? new Material() : new Material(shared); return own; }
 			set { own = value; }
 		}
-		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
-		public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } set { sharedMaterial = value.FirstOrDefault(); } }
 		internal virtual Bounds LocalBox()
 		{
 			var tm = GetComponent<TextMesh>();
@@ -68,30 +61,23 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public bool isVisible { get { return isEnabled; } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class Sprite : Object { }
-	public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
-	public class TrailRenderer : Renderer { public float time = 5f, startWidth = 1f, endWidth; public void Clear() { } }
+	public class SpriteRenderer : Renderer { }
+	public class TrailRenderer : Renderer { public float time = 5f; public void Clear() { } }
 	public class LineRenderer : Renderer
 	{
 		internal List<Vector3> points = new List<Vector3>();
 		public int positionCount { get { return points.Count; } set { SetVertexCount(value); } }
 		public void SetVertexCount(int n) { while (points.Count < n) points.Add(Vector3.zero); if (points.Count > n) points.RemoveRange(n, points.Count - n); }
 		public void SetPosition(int i, Vector3 p) { points[i] = p; }
-		public Vector3 GetPosition(int i) { return points[i]; }
-		public void SetWidth(float a, float b) { }
 	}
 
 	public class Mesh : Object
 	{
 		Vector3[] verts = new Vector3[0];
 		public Bounds bounds;
-		public int[] triangles = new int[0];
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
-		public int vertexCount { get { return verts.Length; } }
 		public void RecalculateBounds()
 		{
 			if (verts.Length == 0) { bounds = default(Bounds); return; }
@@ -99,9 +85,7 @@ namespace UnityEngine
 			foreach (var v in verts) b.Encapsulate(v);
 			bounds = b;
 		}
-		public void RecalculateNormals() { }
-		public void MarkDynamic() { }
-		internal Mesh Copy() { var m = new Mesh { name = name, bounds = bounds, triangles = triangles }; m.verts = (Vector3[])verts.Clone(); return m; }
+		internal Mesh Copy() { var m = new Mesh { name = name, bounds = bounds }; m.verts = (Vector3[])verts.Clone(); return m; }
 	}
 	public class MeshFilter : Component
 	{
@@ -137,9 +121,6 @@ namespace UnityEngine
 						? rt.pixels[(y + (int)source.y) * rt.width + x + (int)source.x] : new Color32(0, 0, 0, 255);
 		}
 		public void Apply() { }
-		public void SetPixels32(Color32[] p) { pixels = (Color32[])p.Clone(); }
-		public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; return true; }
 		/// <summary>A real PNG of the pixels (row 0 is the bottom, as in Unity).</summary>
 		public byte[] EncodeToPNG()
 		{
@@ -167,13 +148,10 @@ namespace UnityEngine
 		}
 		public void Release() { }
 		public void DiscardContents() { }
-		public bool Create() { return true; }
 	}
 
 	public class Font : Object { public Material material; }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public class TextMesh : Component
 	{
 		public string text = "";
@@ -181,10 +159,6 @@ namespace UnityEngine
 		public int fontSize = 13;
 		public float characterSize = 1f, lineSpacing = 1f, offsetZ, tabSize = 4f;
 		public Color color = Color.white;
-		public TextAnchor anchor = TextAnchor.MiddleCenter;
-		public TextAlignment alignment;
-		public FontStyle fontStyle;
-		public bool richText = true;
 		/// <summary>The text's box in local units: a character is half a font size wide, a line one font size high.</summary>
 		internal Bounds LocalBox()
 		{
@@ -199,19 +173,14 @@ namespace UnityEngine
 		public float speed = 1f;
 		internal List<string> triggers = new List<string>();
 		public void SetTrigger(string n) { triggers.Add(n); }
-		public void SetBool(string n, bool v) { }
 		public void Play(string n) { triggers.Add(n); }
 	}
-	public class Animation : Behaviour { public bool Play() { return true; } public bool isPlaying; }
 
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 	public static class RenderSettings
 	{
 		public static bool fog;
 		public static Color fogColor = Color.gray;
-		public static float fogStartDistance, fogEndDistance = 300f, fogDensity;
-		public static FogMode fogMode = FogMode.Linear;
-		public static Color ambientLight;
+		public static float fogStartDistance, fogEndDistance = 300f;
 	}
 
 	public static class GUI
@@ -222,7 +191,6 @@ namespace UnityEngine
 		internal static void BeginFrame() { drawn = current; current = new List<string>(); }
 		public static void Label(Rect r, string text) { current.Add(text); }
 		public static void Label(Rect r, string text, GUIStyle style) { current.Add(text); }
-		public static bool Button(Rect r, string text) { current.Add(text); return false; }
 	}
 	public class GUIStyle { public TextAnchor alignment; public int fontSize; public GUIStyleState normal = new GUIStyleState(); }
 	public class GUIStyleState { public Color textColor; }
@@ -230,18 +198,13 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 720, height = 1280;
-		public static float dpi = 320;
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-		public bool orthographic;
+		public float fieldOfView = 60f;
 		public RenderTexture targetTexture;
 		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags;
-		public int cullingMask = -1;
 		float? aspectSet;
 		public static Camera main { get { var g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.GetComponents<Camera>().FirstOrDefault(c => c.enabled); } }
 		public float aspect { get { return aspectSet ?? (targetTexture != null ? (float)targetTexture.width / targetTexture.height : (float)Screen.width / Screen.height); } set { aspectSet = value; } }
@@ -254,7 +217,6 @@ namespace UnityEngine
 			float h = v.z * Half;
 			return transform.position + transform.rotation * new Vector3((v.x - 0.5f) * 2 * h * aspect, (v.y - 0.5f) * 2 * h, v.z);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z)); }
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
@@ -277,10 +239,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-	public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; public int sortingOrder; }
-	public class CanvasGroup : Component { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
-	public class Light : Behaviour { public float intensity = 1f; public Color color = Color.white; }
-	public class Projector : Behaviour { public Material material; public float orthographicSize, fieldOfView; }
-	public static class LightmapSettings { public static int lightmapsMode; }
+	public class Canvas : Behaviour { }
+	public class CanvasGroup : Component { public float alpha = 1f; }
 }

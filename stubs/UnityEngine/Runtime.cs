@@ -12,21 +12,17 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, playOnAwake = true, mute;
+		public float volume = 1f;
+		public bool loop;
 		float playingUntil = -1f;
 		public bool isPlaying { get { return loop ? playingUntil >= 0 : Time.time < playingUntil; } }
-		public float time { get { return 0f; } set { } }
 		public void Play() { playingUntil = Time.time + (clip != null ? clip.length : 0f); }
 		public void PlayDelayed(float d) { playingUntil = Time.time + d + (clip != null ? clip.length : 0f); }
-		public void PlayOneShot(AudioClip c) { playingUntil = Math.Max(playingUntil, Time.time + (c != null ? c.length : 0f)); }
 		public void Stop() { playingUntil = -1f; }
-		public void Pause() { playingUntil = -1f; }
 	}
 	public class AudioListener : Behaviour { public static float volume = 1f; }
 	public class AudioHighPassFilter : Behaviour { public float cutoffFrequency = 5000f, highpassResonanceQ = 1f; }
 
-	public enum ParticleSystemSimulationSpace { Local, World }
 	public class ParticleSystem : Component
 	{
 		public struct Particle
@@ -34,7 +30,6 @@ namespace UnityEngine
 			public Vector3 position, velocity;
 			public float lifetime, startLifetime, size, rotation;
 			public Color32 color;
-			public float remainingLifetime { get { return lifetime; } set { lifetime = value; } }
 		}
 		internal List<Particle> live = new List<Particle>();
 		bool playing;
@@ -42,9 +37,7 @@ namespace UnityEngine
 		public int maxParticles = 20;
 		public float gravityModifier, emissionRate = 10f, startSpeed = 5f, startLifetime = 5f, startSize = 1f, playbackSpeed = 1f;
 		public Color startColor = Color.white;
-		public bool loop, playOnAwake;
-		public ParticleSystemSimulationSpace simulationSpace = ParticleSystemSimulationSpace.World;
-
+		
 		/// <summary>Emits maxParticles at the system's position, each with its start lifetime.</summary>
 		public void Play()
 		{
@@ -53,12 +46,10 @@ namespace UnityEngine
 			for (int i = live.Count; i < maxParticles; i++)
 				live.Add(new Particle { position = transform.position, lifetime = startLifetime, startLifetime = startLifetime, size = startSize, color = startColor });
 		}
-		public void Emit(int n) { for (int i = 0; i < n && live.Count < maxParticles; i++) live.Add(new Particle { position = transform.position, lifetime = startLifetime, startLifetime = startLifetime, size = startSize, color = startColor }); }
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
 		public void Clear() { live.Clear(); }
 		public bool isPlaying { get { Advance(); return playing && live.Count > 0; } }
-		public bool isStopped { get { return !isPlaying; } }
 		public int particleCount { get { Advance(); return live.Count; } }
 		public int GetParticles(Particle[] into)
 		{
@@ -90,8 +81,7 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch { public TouchPhase phase; public Vector2 position; public int fingerId; }
-	public enum KeyCode { None, Escape = 27, Space = 32 }
+	public struct Touch { public TouchPhase phase; public Vector2 position; }
 
 	public static class Input
 	{
@@ -101,10 +91,6 @@ namespace UnityEngine
 		public static int touchCount { get { return phase.HasValue ? 1 : 0; } }
 		public static Touch GetTouch(int i) { return new Touch { phase = phase ?? TouchPhase.Ended, position = mousePosition }; }
 		public static bool GetButton(string n) { return n == "Jump" && jump; }
-		public static bool GetButtonDown(string n) { return false; }
-		public static bool GetKeyDown(KeyCode k) { return false; }
-		public static bool GetMouseButton(int b) { return phase.HasValue && phase != TouchPhase.Ended; }
-		public static bool GetMouseButtonDown(int b) { return phase == TouchPhase.Began; }
 
 		/// <summary>Host: a finger goes down at a screen point (Began this frame, Stationary after).</summary>
 		public static void TouchDown(Vector3 at) { mousePosition = at; next = TouchPhase.Began; jump = true; }
@@ -116,32 +102,22 @@ namespace UnityEngine
 			else if (phase == TouchPhase.Began) phase = TouchPhase.Stationary;
 			else if (phase == TouchPhase.Ended) { phase = null; jump = false; }
 		}
-		internal static void EndFrame() { }
 	}
 
 	public static class Time
 	{
-		public static float time, deltaTime, fixedDeltaTime = 0.02f, timeScale = 1f;
-		public static int frameCount;
-		public static float unscaledTime { get { return time; } }
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
-	}
+		public static float time, deltaTime, fixedDeltaTime = 0.02f;
+			}
 
 	public enum SystemLanguage { Arabic = 1, Chinese = 6, Danish = 8, Dutch = 9, English = 10, Finnish = 13, French = 14, German = 15, Greek = 16, Indonesian = 20, Italian = 21, Japanese = 22, Korean = 23, Norwegian = 25, Portuguese = 28, Russian = 30, Spanish = 34, Swedish = 35, Thai = 36, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-	public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
 
 	public static class Application
 	{
 		public static string persistentDataPath = Path.GetFullPath("save");
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor;
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		/// <summary>Loads the scene at the end of the frame.</summary>
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-		public static void Quit() { Engine.Quit(); }
 		/// <summary>From the machine's culture, as a phone's language setting.</summary>
 		public static SystemLanguage systemLanguage
 		{
@@ -186,7 +162,6 @@ namespace UnityEngine
 		public static void SetInt(string k, int v) { Values[k] = v; }
 		public static void SetFloat(string k, float v) { Values[k] = v; }
 		public static void SetString(string k, string v) { Values[k] = v; }
-		public static void DeleteKey(string k) { Values.Remove(k); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -216,11 +191,10 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object m) { Console.WriteLine(m); }
-		public static void LogWarning(object m) { Console.WriteLine("Warning: " + m); }
 		public static void LogError(object m) { Console.WriteLine("Error: " + m); }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected string cls;
 		public AndroidJavaObject(string cls, params object[] args) { this.cls = cls; Debug.Log("Android: new " + cls + "(" + Args(args) + ")"); }
@@ -229,23 +203,18 @@ namespace UnityEngine
 		public void Call(string method, params object[] args) { Debug.Log("Android: " + cls + "." + method + "(" + Args(args) + ")"); }
 		public T Call<T>(string method, params object[] args) { Call(method, args); return default(T); }
 		public T GetStatic<T>(string field) { Debug.Log("Android: " + cls + "." + field); return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(cls + "." + field) : default(T); }
-		public void CallStatic(string method, params object[] args) { Call(method, args); }
-		public T CallStatic<T>(string method, params object[] args) { return Call<T>(method, args); }
-		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string cls) : base(cls) { } }
 }
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ILocalUser { bool authenticated { get; } string userName { get; } void Authenticate(Action<bool> callback); }
+	public interface ILocalUser { bool authenticated { get; } void Authenticate(Action<bool> callback); }
 	public interface IAchievement { string id { get; } bool completed { get; } }
-	public interface IScore { }
 	/// <summary>Sign-in is not rebuilt: it answers no.</summary>
 	public class LocalUser : ILocalUser
 	{
 		public bool authenticated { get; private set; }
-		public string userName { get { return ""; } }
 		public void Authenticate(Action<bool> callback) { Debug.Log("Social: sign-in is not available here"); callback(false); }
 	}
 }
@@ -262,7 +231,6 @@ namespace UnityEngine
 		public static void ShowLeaderboardUI() { Debug.Log("Social: ShowLeaderboardUI (not signed in)"); }
 		public static void ReportScore(long score, string board, Action<bool> callback) { Debug.Log("Social: ReportScore " + score + " " + board); callback?.Invoke(false); }
 		public static void ReportProgress(string id, double progress, Action<bool> callback) { Debug.Log("Social: ReportProgress " + id); callback?.Invoke(false); }
-		public static void LoadAchievements(Action<IAchievement[]> callback) { callback?.Invoke(new IAchievement[0]); }
 	}
 }
 
@@ -271,6 +239,5 @@ namespace UnityEngine.UI
 	public class Graphic : Behaviour { public Color color = Color.white; public RectTransform rectTransform { get { return transform as RectTransform; } } }
 	public class Text : Graphic { public string text = ""; public Font font; public int fontSize = 14; }
 	public class RawImage : Graphic { public Texture texture; }
-	public class Image : Graphic { public Sprite sprite; }
 	public class Button : Behaviour { public bool interactable = true; }
 }
