@@ -274,12 +274,14 @@ static class Scenes
 		racingCanvas.coinsLabel = UIText("raceCoins", racingCanvas.gameObject);
 
 		// Store, character select and gift.
-		var buyGroup = O("BuyButtonGroup", null, null, 0, 22, 0);
+		// The store screens stand 20 to the right, where the camera slides when one opens; the back
+		// and share buttons wait off screen until the store places them.
+		var buyGroup = O("BuyButtonGroup", null, null, 23, 22, 0);
 		var buy = Button("buyButton", buyGroup, "buyButton", 0, 0);
 		buy.AddComponent<buyButtonScript>();
 		Audio(buy, 1);
-		Button("backButton", buyGroup, null, -5, 0);
-		Button("sharebutton2", null, "newShareButton", 5, 22);
+		Button("backButton", buyGroup, null, 30, 0);
+		Button("sharebutton2", null, "newShareButton", 53, 22);
 		O("noConnIcon", null, "noConnIcon", 0, 23, -0.5f).AddComponent<SpriteRenderer>();
 		O("buyButtonGiftLabel", buy, "buyButtonGiftLabel");
 		O("buyButtonDogCoin", buy, "buyButtonDogCoin");
