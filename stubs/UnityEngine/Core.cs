@@ -141,6 +141,8 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
+		/// <summary>After Instantiate copied the fields: a copy shares assets, never the original's own instances.</summary>
+		internal virtual void OnCopied() { }
 	}
 
 	public class Behaviour : Component
@@ -475,6 +477,7 @@ namespace UnityEngine
 					f.SetValue(to, Remap(f.GetValue(from), map, engineOwned));
 				}
 			if (from is Behaviour b) ((Behaviour)to).isEnabled = b.isEnabled;
+			to.OnCopied();
 		}
 		static object Remap(object v, Dictionary<Object, Object> map, bool deep)
 		{

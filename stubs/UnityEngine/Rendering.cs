@@ -50,6 +50,7 @@ namespace UnityEngine
 			if (mf != null && mf.sharedMesh != null) return mf.sharedMesh.bounds;
 			return new Bounds(Vector3.zero, Vector3.one);
 		}
+		internal override void OnCopied() { shared = sharedMaterial; own = null; }
 		public Bounds bounds
 		{
 			get
@@ -90,6 +91,7 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		Mesh shared; bool own;
+		internal override void OnCopied() { own = false; }
 		public Mesh sharedMesh { get { return shared; } set { shared = value; own = false; } }
 		public Mesh mesh
 		{
