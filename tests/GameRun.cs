@@ -5,6 +5,9 @@ using System.IO;
 
 public class GameRun
 {
+	/// <summary>A first launch up to the first game over: the menu, one scoring shot, a miss.</summary>
+	public const string FirstGameOver = "wait 10; tap playbutton; wait 7; hold 0.5; contact Dog scoreTrigger; wait 3; contact Dog Floor; wait 3; ";
+
 	public string Data = Path.Combine(Path.GetTempPath(), "sdd-test-" + Guid.NewGuid().ToString("N"));
 	public string Output = "";
 
@@ -27,6 +30,9 @@ public class GameRun
 		}
 		return Output;
 	}
+
+	/// <summary>The store's saved balances, one item a line.</summary>
+	public string Store() { return File.ReadAllText(Path.Combine(Data, "store.txt")); }
 
 	/// <summary>A saved PlayerPrefs value, or null.</summary>
 	public string Pref(string key)

@@ -15,7 +15,7 @@ public class MenuTests
 		Assert.Equal("False", g.Shown("storebutton", "renderer")[0]);
 		Assert.NotEqual(g.Shown("playbutton", "color")[0], g.Shown("playbutton", "color")[1]);
 		Assert.Contains("Failed to authenticate", g.Output);
-		Assert.Contains("char_1\t1\tequipped", File.ReadAllText(Path.Combine(g.Data, "store.txt")));
+		Assert.Contains("char_1\t1\tequipped", g.Store());
 	}
 
 	[Fact]

@@ -5,16 +5,14 @@ using Xunit;
 
 public class MoreJobsTests
 {
-	const string FirstGameOver = "wait 10; tap playbutton; wait 7; hold 0.5; contact Dog scoreTrigger; wait 3; contact Dog Floor; wait 3; ";
-	const string RaceScreen = FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; ";
+	const string RaceScreen = GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; ";
 
-	static string Store(GameRun g) { return File.ReadAllText(Path.Combine(g.Data, "store.txt")); }
 
 	[Fact]
 	public void ShareSavesTheReplayAsAGifAndHandsItToTheSharePlugIn()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap sharebutton; wait 0.5; show progressbarpivot; wait 3; show sharethisgif; tap sharephotobutton; wait 1; tap closephotobutton; wait 2; show photo");
+		g.Launch(GameRun.FirstGameOver + "tap sharebutton; wait 0.5; show progressbarpivot; wait 3; show sharethisgif; tap sharephotobutton; wait 1; tap closephotobutton; wait 2; show photo");
 		Assert.Equal("SHARE THIS GIF", g.Shown("sharethisgif", "text")[0]);
 		var gif = Directory.GetFiles(g.Data, "*.gif").Single();
 		Assert.Equal("GIF89a", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(gif), 0, 6));
@@ -26,7 +24,7 @@ public class MoreJobsTests
 	public void ShopShareRecordsTheShowcasedDogWithItsName()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap storebutton; wait 2; contact Item_1 charMenuCube; wait 1; tap sharebutton2; wait 0.5; show hsName1; wait 5; show sharethisgif; show photo");
+		g.Launch(GameRun.FirstGameOver + "tap storebutton; wait 2; contact Item_1 charMenuCube; wait 1; tap sharebutton2; wait 0.5; show hsName1; wait 5; show sharethisgif; show photo");
 		Assert.Equal("SAUSAGE", g.Shown("hsName1", "text")[0]);
 		Assert.Equal("True", g.Shown("sharethisgif", "active")[0]);
 		Assert.Single(Directory.GetFiles(g.Data, "*.gif"));
@@ -36,7 +34,7 @@ public class MoreJobsTests
 	public void LeaderboardButtonTriesSignInAgainWhenNotSignedIn()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap popupbutton; wait 0.5; tap leaderbutton; wait 0.5");
+		g.Launch(GameRun.FirstGameOver + "tap popupbutton; wait 0.5; tap leaderbutton; wait 0.5");
 		Assert.Equal(2, g.Output.Split('\n').Count(l => l == "Failed to authenticate"));
 		Assert.DoesNotContain("ShowLeaderboardUI", g.Output);
 	}
@@ -45,10 +43,10 @@ public class MoreJobsTests
 	public void RacingCanvasShowsTheBalanceAndSpendsAHundred()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6", seed: 3);
+		g.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6", seed: 3);
 		g.Launch("wait 6.5; show raceCoins; wait 1; show raceCoins; send RacingCanvasObj spendCoins; show raceCoins", seed: 3);
 		Assert.Equal(new[] { "42", "229", "129" }, g.Shown("raceCoins", "text"));
-		Assert.Contains("currency_coins\t129", Store(g));
+		Assert.Contains("currency_coins\t129", g.Store());
 	}
 
 	[Fact]
@@ -104,11 +102,11 @@ public class MoreJobsTests
 		Assert.Single(assets.GetCategories());
 		Assert.Equal("currency_coins", assets.GetCurrencies().Single().ItemId);
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6", seed: 3);
-		g.Launch(FirstGameOver + "tap storebutton; wait 2; contact Item_36 charMenuCube; wait 1; show chName; show buyButtonPrice; show GOCoinsText", seed: 3);
+		g.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6", seed: 3);
+		g.Launch(GameRun.FirstGameOver + "tap storebutton; wait 2; contact Item_36 charMenuCube; wait 1; show chName; show buyButtonPrice; show GOCoinsText", seed: 3);
 		Assert.Equal("POPCORN", g.Shown("chName", "text")[0]);
 		Assert.Equal("$0.99", g.Shown("buyButtonPrice", "text")[0]);
-		Assert.Contains("currency_coins\t229", Store(g));
+		Assert.Contains("currency_coins\t229", g.Store());
 	}
 
 	[Fact]

@@ -4,12 +4,10 @@ using Xunit;
 
 public class OfferTests
 {
-	const string FirstGameOver = "wait 10; tap playbutton; wait 7; hold 0.5; contact Dog scoreTrigger; wait 3; contact Dog Floor; wait 3; ";
 	const string Gift = "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; ";
 	const string NextGameOver = "tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; ";
 
-	static string Store(GameRun g) { return File.ReadAllText(Path.Combine(g.Data, "store.txt")); }
-	static int Coins(GameRun g) { return int.Parse(Store(g).Split('\n').First(l => l.StartsWith("currency_coins")).Split('\t')[1]); }
+	static int Coins(GameRun g) { return int.Parse(g.Store().Split('\n').First(l => l.StartsWith("currency_coins")).Split('\t')[1]); }
 
 	/// <summary>Moves the saved gift time into the past, as if the wait had passed.</summary>
 	static void GiftIsDue(GameRun g)
@@ -22,7 +20,7 @@ public class OfferTests
 	public void FreeGiftOpensThePresentCreditsCoinsAndSchedulesTheNextOne()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "show freegift_notification; tap giftnotificationbutton; wait 2; show prezzie; tap buyButton; wait 2; show present_top; wait 1.5; show present_top; show giftCoinText; wait 4.5; show GOCoinsText; tap buyButton; wait 2; show storebutton");
+		g.Launch(GameRun.FirstGameOver + "show freegift_notification; tap giftnotificationbutton; wait 2; show prezzie; tap buyButton; wait 2; show present_top; wait 1.5; show present_top; show giftCoinText; wait 4.5; show GOCoinsText; tap buyButton; wait 2; show storebutton");
 		Assert.StartsWith("(80.00,", g.Shown("freegift_notification", "pos")[0]);
 		Assert.Equal("True", g.Shown("prezzie", "active")[0]);
 		Assert.NotEqual(g.Shown("present_top", "pos")[0], g.Shown("present_top", "pos")[1]);
@@ -40,12 +38,12 @@ public class OfferTests
 	public void GiftWaitsStepUpToSixHoursAndTheOfferReturnsOnlyWhenDue()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + Gift + NextGameOver + "show freegift_notification");
+		g.Launch(GameRun.FirstGameOver + Gift + NextGameOver + "show freegift_notification");
 		Assert.DoesNotMatch(@"^\(80\.00,", g.Shown("freegift_notification", "pos")[0]);
 		foreach (var (wait, multiplier) in new[] { ("00:06:00", "6"), ("00:30:00", "30"), ("01:00:00", "60"), ("03:00:00", "180"), ("06:00:00", "360"), ("06:00:00", "360") })
 		{
 			GiftIsDue(g);
-			g.Launch(FirstGameOver + "show freegift_notification; " + Gift);
+			g.Launch(GameRun.FirstGameOver + "show freegift_notification; " + Gift);
 			Assert.StartsWith("(80.00,", g.Shown("freegift_notification", "pos")[0]);
 			Assert.Contains("Notification scheduled in " + wait + ":", g.Output);
 			Assert.Equal(multiplier, g.Pref("timeMultiplier"));
@@ -56,7 +54,7 @@ public class OfferTests
 	public void RewardedVideoGivesTwentyCoinsWithTwentyParticles()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "show watchvideo_notification; tap videonotificationbutton; wait 0.5; show coinParticles; wait 5; show GOCoinsText");
+		g.Launch(GameRun.FirstGameOver + "show watchvideo_notification; tap videonotificationbutton; wait 0.5; show coinParticles; wait 5; show GOCoinsText");
 		Assert.StartsWith("(80.00,", g.Shown("watchvideo_notification", "pos")[0]);
 		Assert.Contains("Heyzap: test ad played", g.Output);
 		Assert.Equal("20", g.Shown("coinParticles", "particles")[0]);
@@ -68,13 +66,13 @@ public class OfferTests
 	public void RaceTakesAHundredCoinsAndUnlocksTheWinner()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + Gift + NextGameOver + "show getdogs_notification; tap dogsnotificationbutton; wait 2; show Track; tap buyButton; wait 1; show Track; contact racer(Clone) Track; wait 0.5; contact racer(Clone) FinishLine; wait 2; show content; show charSelectMenu; wait 15; show racer(Clone)", seed: 3);
+		g.Launch(GameRun.FirstGameOver + Gift + NextGameOver + "show getdogs_notification; tap dogsnotificationbutton; wait 2; show Track; tap buyButton; wait 1; show Track; contact racer(Clone) Track; wait 0.5; contact racer(Clone) FinishLine; wait 2; show content; show charSelectMenu; wait 15; show racer(Clone)", seed: 3);
 		Assert.StartsWith("(80.00,", g.Shown("getdogs_notification", "pos")[0]);
 		Assert.Equal("True", g.Shown("Track", "active")[0]);
 		Assert.Equal(8, g.Output.Split('\n').Count(l => l == "bouncenum is 1"));
 		Assert.Contains("bouncenum is 2", g.Output);
 		Assert.Equal(229 - 100, Coins(g));
-		Assert.Contains("char_2\t1", Store(g));
+		Assert.Contains("char_2\t1", g.Store());
 		Assert.Equal("(72.00, 46.00, 0.00)", g.Shown("content", "pos")[0]);
 		Assert.Equal("True", g.Shown("charSelectMenu", "active")[0]);
 		Assert.Contains("show racer(Clone): no such object", g.Output);
@@ -84,10 +82,10 @@ public class OfferTests
 	public void RaceOfferNeedsAHundredCoinsAndTheBuyButtonThenDoesNothing()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "show getdogs_notification; send buyButton loadRacingScene; wait 2; tap buyButton; wait 1; show racer(Clone)");
+		g.Launch(GameRun.FirstGameOver + "show getdogs_notification; send buyButton loadRacingScene; wait 2; tap buyButton; wait 1; show racer(Clone)");
 		Assert.StartsWith("(120.00,", g.Shown("getdogs_notification", "pos")[0]);
 		Assert.Contains("show racer(Clone): no such object", g.Output);
-		Assert.DoesNotContain("currency_coins\t-", Store(g));
+		Assert.DoesNotContain("currency_coins\t-", g.Store());
 		Assert.DoesNotContain("bouncenum", g.Output);
 	}
 }

@@ -22,7 +22,7 @@ public class RoundTests
 		Assert.Equal("2", g.Shown("pipeBottom", "children")[0]);
 		Assert.NotEqual("(0.00, 180.00, 0.00)", g.Shown("speedo", "euler")[0]);
 		Assert.Equal("5", g.Shown("GOCoinsText", "text")[0]);
-		Assert.Contains("currency_coins\t5", File.ReadAllText(Path.Combine(g.Data, "store.txt")));
+		Assert.Contains("currency_coins\t5", g.Store());
 		Assert.DoesNotContain("Exception", g.Output);
 	}
 
@@ -72,7 +72,7 @@ public class RoundTests
 		g.Launch(FirstShot + Score + Score + "show newcoin; wait 0.3; show newcoin; contact Dog newcoin; wait 1; show GOCoinsText", seed: 3);
 		Assert.NotEqual(g.Shown("newcoin", "euler")[0], g.Shown("newcoin", "euler")[1]);
 		Assert.Equal("1", g.Shown("GOCoinsText", "text")[0]);
-		Assert.Contains("currency_coins\t1", File.ReadAllText(Path.Combine(g.Data, "store.txt")));
+		Assert.Contains("currency_coins\t1", g.Store());
 	}
 
 	[Fact]

@@ -3,21 +3,19 @@ using Xunit;
 
 public class ShopAndSettingsTests
 {
-	const string FirstGameOver = "wait 10; tap playbutton; wait 7; hold 0.5; contact Dog scoreTrigger; wait 3; contact Dog Floor; wait 3; ";
 
-	static string Store(GameRun g) { return File.ReadAllText(Path.Combine(g.Data, "store.txt")); }
 
 	[Fact]
 	public void ShopShowsTheSlotsNamePriceOrPlayIconAndThePurchaseStaysUnpaid()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap storebutton; wait 2; show charSelectMenu; contact Item_2 charMenuCube; wait 1; show chName; show buyButtonPrice; show buyButtonPlayIcon; tap buyButton; wait 1; contact Item_1 charMenuCube; wait 1; show chName; show buyButtonPlayIcon; tap backButton; wait 2; show charSelectMenu; show storebutton");
+		g.Launch(GameRun.FirstGameOver + "tap storebutton; wait 2; show charSelectMenu; contact Item_2 charMenuCube; wait 1; show chName; show buyButtonPrice; show buyButtonPlayIcon; tap buyButton; wait 1; contact Item_1 charMenuCube; wait 1; show chName; show buyButtonPlayIcon; tap backButton; wait 2; show charSelectMenu; show storebutton");
 		Assert.Equal("True", g.Shown("charSelectMenu", "active")[0]);
 		Assert.Equal(new[] { "HOTDOG", "SAUSAGE" }, g.Shown("chName", "text"));
 		Assert.Equal("$0.99", g.Shown("buyButtonPrice", "text")[0]);
 		Assert.Equal(new[] { "False", "True" }, g.Shown("buyButtonPlayIcon", "active"));
 		Assert.Contains("Billing: purchase of iap_ch_2 not paid", g.Output);
-		Assert.DoesNotContain("char_2", Store(g));
+		Assert.DoesNotContain("char_2", g.Store());
 		Assert.Equal("False", g.Shown("charSelectMenu", "active")[1]);
 		Assert.Equal("True", g.Shown("storebutton", "renderer")[0]);
 	}
@@ -26,11 +24,11 @@ public class ShopAndSettingsTests
 	public void EquippingAnOwnedDogUnequipsTheOthersAndTheNextRoundFliesIt()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; tap buyButton; wait 1; contact racer(Clone) FinishLine; wait 2; contact Item_2 charMenuCube; wait 1; show buyButtonPlayIcon; tap buyButton; wait 2; show charSelectMenu", seed: 3);
+		g.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; tap buyButton; wait 1; contact racer(Clone) FinishLine; wait 2; contact Item_2 charMenuCube; wait 1; show buyButtonPlayIcon; tap buyButton; wait 2; show charSelectMenu", seed: 3);
 		Assert.Equal("True", g.Shown("buyButtonPlayIcon", "active")[0]);
 		Assert.Equal("False", g.Shown("charSelectMenu", "active")[0]);
-		Assert.Contains("char_1\t1\n", Store(g));
-		Assert.Contains("char_2\t1\tequipped", Store(g));
+		Assert.Contains("char_1\t1\n", g.Store());
+		Assert.Contains("char_2\t1\tequipped", g.Store());
 		g.Launch("wait 10; tap playbutton; wait 7; show 2(Clone); show 1(Clone)");
 		Assert.Equal("True", g.Shown("2(Clone)", "active")[0]);
 		Assert.Contains("show 1(Clone): no such object", g.Output);
@@ -40,7 +38,7 @@ public class ShopAndSettingsTests
 	public void SettingsToggleSoundAndReplayRestoreAndGoBackThroughTheLanguageMenu()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "tap popupbutton; wait 1; tap settingsbutton; wait 1.5; show settingsMenu; tap settings_sound; wait 1; show sound_settings; tap settings_replay; wait 1; show replay_settings; tap settings_restorepbtn; wait 0.5; show restorep_settings; wait 3; show restorep_settings; tap settings_languagebtn; wait 1.5; show languageMenu; tap popupbutton; wait 1; show languageMenu; show settingsMenu; tap popupbutton; wait 1; show settingsMenu; show Menu");
+		g.Launch(GameRun.FirstGameOver + "tap popupbutton; wait 1; tap settingsbutton; wait 1.5; show settingsMenu; tap settings_sound; wait 1; show sound_settings; tap settings_replay; wait 1; show replay_settings; tap settings_restorepbtn; wait 0.5; show restorep_settings; wait 3; show restorep_settings; tap settings_languagebtn; wait 1.5; show languageMenu; tap popupbutton; wait 1; show languageMenu; show settingsMenu; tap popupbutton; wait 1; show settingsMenu; show Menu");
 		Assert.StartsWith("(80.00,", g.Shown("settingsMenu", "pos")[0]);
 		Assert.Equal("SOUND: OFF", g.Shown("sound_settings", "text")[0]);
 		Assert.Equal("0", g.Pref("volume"));
@@ -59,7 +57,7 @@ public class ShopAndSettingsTests
 	public void LanguageButtonRelabelsEveryPanelAndTheNextLaunchKeepsIt()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "show lang_settings; tap popupbutton; wait 1; tap settingsbutton; wait 1.5; tap settings_languagebtn; wait 1.5; tap fr; wait 1.5; show lang_settings; show sound_settings; show freegift_notification; show restorePurLabel");
+		g.Launch(GameRun.FirstGameOver + "show lang_settings; tap popupbutton; wait 1; tap settingsbutton; wait 1.5; tap settings_languagebtn; wait 1.5; tap fr; wait 1.5; show lang_settings; show sound_settings; show freegift_notification; show restorePurLabel");
 		Assert.Equal(new[] { "LANGUAGE", "LANGUE" }, g.Shown("lang_settings", "text"));
 		Assert.Equal("SON : ACTIVÉ", g.Shown("sound_settings", "text")[0]);
 		Assert.Equal("CADEAU GRATUIT", g.Shown("freegift_notification", "text")[0]);
@@ -86,7 +84,7 @@ public class ShopAndSettingsTests
 	public void PopupMenuStacksItsButtonsAndHidesThemAgain()
 	{
 		var g = new GameRun();
-		g.Launch(FirstGameOver + "show leaderbutton; tap popupbutton; wait 0.5; show leaderbutton; show settingsbutton; tap popupbutton; wait 0.1; show leaderbutton; wait 0.3; show leaderbutton");
+		g.Launch(GameRun.FirstGameOver + "show leaderbutton; tap popupbutton; wait 0.5; show leaderbutton; show settingsbutton; tap popupbutton; wait 0.1; show leaderbutton; wait 0.3; show leaderbutton");
 		var leader = g.Shown("leaderbutton", "pos");
 		var settings = g.Shown("settingsbutton", "pos");
 		Assert.Equal(new[] { "False", "True", "True", "False" }, g.Shown("leaderbutton", "renderer"));

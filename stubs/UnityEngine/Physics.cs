@@ -65,17 +65,7 @@ namespace UnityEngine
 			get { for (var t = transform; t != null; t = t.parent) { var rb = t.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; }
 		}
 		internal virtual Bounds LocalBox() { return new Bounds(Vector3.zero, Vector3.one); }
-		public Bounds bounds
-		{
-			get
-			{
-				var lb = LocalBox();
-				var b = new Bounds(transform.TransformPoint(lb.center), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(lb.center + Vector3.Scale(lb.extents, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
-				return b;
-			}
-		}
+		public Bounds bounds { get { return transform.WorldBox(LocalBox()); } }
 	}
 	public class BoxCollider : Collider
 	{

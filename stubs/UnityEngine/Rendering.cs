@@ -51,17 +51,7 @@ namespace UnityEngine
 			return new Bounds(Vector3.zero, Vector3.one);
 		}
 		internal override void OnCopied() { shared = sharedMaterial; own = null; }
-		public Bounds bounds
-		{
-			get
-			{
-				var lb = LocalBox();
-				var b = new Bounds(transform.TransformPoint(lb.center), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(lb.center + Vector3.Scale(lb.extents, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
-				return b;
-			}
-		}
+		public Bounds bounds { get { return transform.WorldBox(LocalBox()); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer { }

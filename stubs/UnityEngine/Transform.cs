@@ -68,6 +68,14 @@ namespace UnityEngine
 			var v = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return parentT == null ? v : parentT.TransformPoint(v);
 		}
+		/// <summary>The world axis-aligned box around a box given in this transform's local space.</summary>
+		internal Bounds WorldBox(Bounds local)
+		{
+			var b = new Bounds(TransformPoint(local.center), Vector3.zero);
+			for (int i = 0; i < 8; i++)
+				b.Encapsulate(TransformPoint(local.center + Vector3.Scale(local.extents, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
+			return b;
+		}
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var v = parentT == null ? p : parentT.InverseTransformPoint(p);
