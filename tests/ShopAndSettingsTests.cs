@@ -9,9 +9,10 @@ public class ShopAndSettingsTests
 	public void ShopShowsTheSlotsNamePriceOrPlayIconAndThePurchaseStaysUnpaid()
 	{
 		var g = new GameRun();
-		g.Launch(GameRun.FirstGameOver + "tap storebutton; wait 2; show charSelectMenu; contact Item_2 charMenuCube; wait 1; show chName; show buyButtonPrice; show buyButtonPlayIcon; tap buyButton; wait 1; contact Item_1 charMenuCube; wait 1; show chName; show buyButtonPlayIcon; tap backButton; wait 2; show charSelectMenu; show storebutton");
+		g.Launch(GameRun.FirstGameOver + "tap storebutton; wait 2; show charSelectMenu; contact Item_2 charMenuCube; wait 1; show 2; wait 0.3; show 2; show chName; show buyButtonPrice; show buyButtonPlayIcon; tap buyButton; wait 1; contact Item_1 charMenuCube; wait 1; show chName; show buyButtonPlayIcon; tap backButton; wait 2; show charSelectMenu; show storebutton");
 		Assert.Equal("True", g.Shown("charSelectMenu", "active")[0]);
 		Assert.Equal(new[] { "HOTDOG", "SAUSAGE" }, g.Shown("chName", "text"));
+		Assert.NotEqual(g.Shown("2", "euler")[0], g.Shown("2", "euler")[1]);
 		Assert.Equal("$0.99", g.Shown("buyButtonPrice", "text")[0]);
 		Assert.Equal(new[] { "False", "True" }, g.Shown("buyButtonPlayIcon", "active"));
 		Assert.Contains("Billing: purchase of iap_ch_2 not paid", g.Output);
