@@ -204,8 +204,9 @@ namespace UnityEngine
 		/// <summary>Seeds the engine's random numbers (the host's --seed).</summary>
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
+		/// <summary>Both ends included, as in Unity.</summary>
+		public static float Range(float min, float max) { return min + value * (max - min); }
+		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }
 		public static Vector3 insideUnitSphere
 		{
 			get
