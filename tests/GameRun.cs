@@ -7,6 +7,10 @@ public class GameRun
 {
 	/// <summary>A first launch up to the first game over: the menu, one scoring shot, a miss.</summary>
 	public const string FirstGameOver = "wait 10; tap playbutton; wait 7; hold 0.5; contact Dog scoreTrigger; wait 3; contact Dog Floor; wait 3; ";
+	/// <summary>From a game over: open the free gift and take its coins.</summary>
+	public const string Gift = "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; ";
+	/// <summary>With seed 3: the gift's 229 coins, a second game over, then the race screen.</summary>
+	public const string RaceScreen = FirstGameOver + Gift + "tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; ";
 
 	public string Data = Path.Combine(Path.GetTempPath(), "sdd-test-" + Guid.NewGuid().ToString("N"));
 	public string Output = "";

@@ -5,7 +5,6 @@ using Xunit;
 
 public class MoreJobsTests
 {
-	const string RaceScreen = GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; ";
 
 
 	[Fact]
@@ -43,7 +42,7 @@ public class MoreJobsTests
 	public void RacingCanvasShowsTheBalanceAndSpendsAHundred()
 	{
 		var g = new GameRun();
-		g.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6", seed: 3);
+		g.Launch(GameRun.FirstGameOver + GameRun.Gift, seed: 3);
 		g.Launch("wait 6.5; show raceCoins; wait 1; show raceCoins; send RacingCanvasObj spendCoins; show raceCoins", seed: 3);
 		Assert.Equal(new[] { "42", "229", "129" }, g.Shown("raceCoins", "text"));
 		Assert.Contains("currency_coins\t129", g.Store());
@@ -102,7 +101,7 @@ public class MoreJobsTests
 		Assert.Single(assets.GetCategories());
 		Assert.Equal("currency_coins", assets.GetCurrencies().Single().ItemId);
 		var g = new GameRun();
-		g.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6", seed: 3);
+		g.Launch(GameRun.FirstGameOver + GameRun.Gift, seed: 3);
 		g.Launch(GameRun.FirstGameOver + "tap storebutton; wait 2; contact Item_36 charMenuCube; wait 1; show chName; show buyButtonPrice; show GOCoinsText", seed: 3);
 		Assert.Equal("POPCORN", g.Shown("chName", "text")[0]);
 		Assert.Equal("$0.99", g.Shown("buyButtonPrice", "text")[0]);
@@ -142,7 +141,7 @@ public class MoreJobsTests
 	public void BuyButtonShakesForAboutElevenFramesThenSettles()
 	{
 		var g = new GameRun();
-		g.Launch(RaceScreen + "show buyButton; send Track DoShakeButton; show buyButton; wait 0.2; show buyButton; wait 0.3; show buyButton", seed: 3);
+		g.Launch(GameRun.RaceScreen + "show buyButton; send Track DoShakeButton; show buyButton; wait 0.2; show buyButton; wait 0.3; show buyButton", seed: 3);
 		var pos = g.Shown("buyButton", "pos");
 		Assert.NotEqual(pos[0], pos[1]);
 		Assert.Equal(pos[2], pos[3]);

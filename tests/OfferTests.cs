@@ -4,7 +4,6 @@ using Xunit;
 
 public class OfferTests
 {
-	const string Gift = "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; ";
 	const string NextGameOver = "tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; ";
 
 	static int Coins(GameRun g) { return int.Parse(g.Store().Split('\n').First(l => l.StartsWith("currency_coins")).Split('\t')[1]); }
@@ -38,12 +37,12 @@ public class OfferTests
 	public void GiftWaitsStepUpToSixHoursAndTheOfferReturnsOnlyWhenDue()
 	{
 		var g = new GameRun();
-		g.Launch(GameRun.FirstGameOver + Gift + NextGameOver + "show freegift_notification");
+		g.Launch(GameRun.FirstGameOver + GameRun.Gift + NextGameOver + "show freegift_notification");
 		Assert.DoesNotMatch(@"^\(80\.00,", g.Shown("freegift_notification", "pos")[0]);
 		foreach (var (wait, multiplier) in new[] { ("00:06:00", "6"), ("00:30:00", "30"), ("01:00:00", "60"), ("03:00:00", "180"), ("06:00:00", "360"), ("06:00:00", "360") })
 		{
 			GiftIsDue(g);
-			g.Launch(GameRun.FirstGameOver + "show freegift_notification; " + Gift);
+			g.Launch(GameRun.FirstGameOver + "show freegift_notification; " + GameRun.Gift);
 			Assert.StartsWith("(80.00,", g.Shown("freegift_notification", "pos")[0]);
 			Assert.Contains("Notification scheduled in " + wait + ":", g.Output);
 			Assert.Equal(multiplier, g.Pref("timeMultiplier"));
@@ -66,7 +65,7 @@ public class OfferTests
 	public void RaceTakesAHundredCoinsAndUnlocksTheWinner()
 	{
 		var g = new GameRun();
-		g.Launch(GameRun.FirstGameOver + Gift + NextGameOver + "show getdogs_notification; tap dogsnotificationbutton; wait 2; show Track; tap buyButton; wait 1; show Track; contact racer(Clone) Track; wait 0.5; contact racer(Clone) FinishLine; wait 2; show content; show charSelectMenu; wait 15; show racer(Clone)", seed: 3);
+		g.Launch(GameRun.RaceScreen + "show getdogs_notification; show Track; tap buyButton; wait 1; show Track; contact racer(Clone) Track; wait 0.5; contact racer(Clone) FinishLine; wait 2; show content; show charSelectMenu; wait 15; show racer(Clone)", seed: 3);
 		Assert.StartsWith("(80.00,", g.Shown("getdogs_notification", "pos")[0]);
 		Assert.Equal("True", g.Shown("Track", "active")[0]);
 		Assert.Equal(8, g.Output.Split('\n').Count(l => l == "bouncenum is 1"));

@@ -25,7 +25,7 @@ public class ShopAndSettingsTests
 	public void EquippingAnOwnedDogUnequipsTheOthersAndTheNextRoundFliesIt()
 	{
 		var g = new GameRun();
-		g.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 6; tap buyButton; wait 2; tap playbutton; wait 5; contact Dog Floor; wait 3; tap dogsnotificationbutton; wait 2; tap buyButton; wait 1; contact racer(Clone) FinishLine; wait 2; contact Item_2 charMenuCube; wait 1; show buyButtonPlayIcon; tap buyButton; wait 2; show charSelectMenu", seed: 3);
+		g.Launch(GameRun.RaceScreen + "tap buyButton; wait 1; contact racer(Clone) FinishLine; wait 2; contact Item_2 charMenuCube; wait 1; show buyButtonPlayIcon; tap buyButton; wait 2; show charSelectMenu", seed: 3);
 		Assert.Equal("True", g.Shown("buyButtonPlayIcon", "active")[0]);
 		Assert.Equal("False", g.Shown("charSelectMenu", "active")[0]);
 		Assert.Contains("char_1\t1\n", g.Store());

@@ -179,7 +179,6 @@ namespace UnityEngine
 		public static Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		public static Object Load(string path) { return assets.TryGetValue(path, out var o) ? o : null; }
 		public static Object Load(string path, Type t) { var o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		public static Object[] LoadAll(string path, Type t)
 		{
 			return assets.Where(p => p.Key.StartsWith(path + "/") && t.IsInstanceOfType(p.Value))
