@@ -11,8 +11,8 @@ static class Scenes
 {
 	const int Characters = 36;
 
-	/// <summary>Where the game's world stands: the camera looks at x 80 (the language menu counts as open past x 70).</summary>
-	const float WorldX = 80f;
+	/// <summary>Where the game's world stands: the camera looks at x 100, so x 70, where the language menu waits closed, is out of view.</summary>
+	const float WorldX = 100f;
 
 	static GameObject O(string name, GameObject parent = null, string tag = null, float x = 0, float y = 0, float z = 0)
 	{
@@ -192,7 +192,7 @@ static class Scenes
 
 		// Game world.
 		var moveUp = O("MoveUpStuff");
-		var center = O("center", null, "center", 0, 0, 20);
+		var center = O("center", moveUp, "center", 0, 0, 20);
 		O("coinsHolder", null, "coinsHolder");
 		for (int i = 0; i < 5; i++) O("bgPiece" + i, null, "backGroundPeice", 0, 40 + 30 * i, 40);
 		var cannon = O("Cannon", moveUp, "Cannon", -8, 1, 20);
@@ -250,7 +250,7 @@ static class Scenes
 		Audio(dog, 3);
 		dog.AddComponent<AudioHighPassFilter>();
 		Character("1", dog);
-		O("shadow", O("shadowPivot", O("shadowRoot", null, null, -8, 0, 20)), "shadow").AddComponent<projectorscript>();
+		O("shadow", O("shadowPivot", O("shadowRoot", O("shadowHolder", null, null, 0, 226.68f), null, -8, 0, 20)), "shadow").AddComponent<projectorscript>();
 
 		// The race; its script starts before the buy button's, which hides the track.
 		var trackRoot = O("TrackRoot", null, null, 60, 0, 20);
@@ -330,7 +330,7 @@ static class Scenes
 			O("sound_on", p).AddComponent<SpriteRenderer>(); O("sound_off", p).AddComponent<SpriteRenderer>();
 		}
 		Mesh(O("gameoverbackgroundcolor", null, "gameoverbackgroundcolor", 0, 30, 30)).GetComponent<Renderer>().sharedMaterial.color = new Color(0, 0, 0, 0.7f);
-		var languages = O("languageMenu", null, "languageMenu", -10, 30, 0);
+		var languages = O("languageMenu", null, "languageMenu", -30, 30, 0);
 		Button("en", languages, "languageButtons", 0, 1);
 		Button("fr", languages, "languageButtons", 0, -1);
 
@@ -379,7 +379,7 @@ static class Scenes
 		floorScript.notificationController = controller;
 		floorScript.GOCanvas = hud.GetComponent<Canvas>();
 		floorScript.thuds = new[] { Clip("thud") };
-		floorScript.moveUpDistance = 4f;
+		floorScript.moveUpDistance = 5f;
 		floorScript.coin = Engine.Asset(() =>
 		{
 			var root = O("coin");

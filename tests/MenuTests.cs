@@ -8,9 +8,9 @@ public class MenuTests
 	{
 		var g = new GameRun();
 		g.Launch("wait 6.5; show MainCamera; show Menu; wait 4; show MainCamera; show Menu; show logo; show playbutton; show storebutton; wait 0.5; show playbutton");
-		Assert.Equal(new[] { "(80.00, 69.00, -65.00)", "(80.00, 36.00, -65.00)" }, g.Shown("MainCamera", "pos"));
-		Assert.Equal(new[] { "(80.00, 23.00, 0.00)", "(80.00, 28.00, 0.00)" }, g.Shown("Menu", "pos"));
-		Assert.Equal("(80.00, 21.80, 0.00)", g.Shown("logo", "pos")[0]);
+		Assert.Equal(new[] { "(100.00, 69.00, -65.00)", "(100.00, 36.00, -65.00)" }, g.Shown("MainCamera", "pos"));
+		Assert.Equal(new[] { "(100.00, 23.00, 0.00)", "(100.00, 28.00, 0.00)" }, g.Shown("Menu", "pos"));
+		Assert.Equal("(100.00, 21.80, 0.00)", g.Shown("logo", "pos")[0]);
 		Assert.Equal("True", g.Shown("playbutton", "renderer")[0]);
 		Assert.Equal("False", g.Shown("storebutton", "renderer")[0]);
 		Assert.NotEqual(g.Shown("playbutton", "color")[0], g.Shown("playbutton", "color")[1]);

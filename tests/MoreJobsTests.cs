@@ -52,17 +52,22 @@ public class MoreJobsTests
 	public void CameraRestsAtItsClampFollowsTheDogAndChangesTheFog()
 	{
 		var g = new GameRun();
-		g.Launch("wait 10; show MainCamera; tap playbutton; wait 7; show MainCamera; show HighScoreCam; show Dog; show shadowRoot; " + string.Concat(Enumerable.Repeat("hold 0.5; contact Dog scoreTrigger; wait 3; ", 8)) + "show MainCamera; contact Dog Floor; wait 3; show MainCamera");
+		g.Launch("wait 10; show MainCamera; tap playbutton; wait 7; show MainCamera; show HighScoreCam; show Dog; show shadowRoot; " + string.Concat(Enumerable.Repeat("hold 0.5; contact Dog scoreTrigger; wait 3; ", 8)) + "show MainCamera; hold 0.3; wait 0.3; show MainCamera; wait 0.3; show MainCamera; show Dog; show shadow; contact Dog Floor; wait 3; show MainCamera");
 		var cam = g.Shown("MainCamera", "pos");
-		Assert.Equal("(80.00, 23.40, -65.00)", cam[1]);
-		Assert.Equal("(80.00, 63.40, -65.00)", cam[2]);
-		Assert.Equal("(80.00, 23.40, -65.00)", cam[3]);
+		float P(string p, int i) => float.Parse(p.Trim('(', ')').Split(',')[i], System.Globalization.CultureInfo.InvariantCulture);
+		Assert.Equal("(100.00, 23.40, -65.00)", cam[1]);
+		Assert.Equal("(100.00, 52.28, -65.00)", cam[2]);
+		Assert.True(P(cam[2], 1) > P(cam[3], 1) && P(cam[3], 1) > P(cam[4], 1), "the camera follows the falling dog down");
+		Assert.Equal("(100.00, 23.40, -65.00)", cam[5]);
+		string dog = g.Shown("Dog", "pos")[1], shadow = g.Shown("shadow", "pos")[0];
+		Assert.Equal("0.00", shadow.Split(',')[1].Trim());
+		Assert.InRange(P(shadow, 0) - P(dog, 0), P(dog, 1) / 4 - 0.5f, P(dog, 1) / 4 + 0.5f);
 		Assert.Equal(new[] { "False", "True", "True" }, g.Shown("MainCamera", "fog").Take(3));
 		Assert.NotEqual(g.Shown("MainCamera", "fogColor")[1], g.Shown("MainCamera", "fogColor")[2]);
-		Assert.Equal("154.1", g.Shown("MainCamera", "fogEnd")[2]);
+		Assert.Equal("134.2", g.Shown("MainCamera", "fogEnd")[2]);
 		Assert.NotEqual(g.Shown("MainCamera", "_PosY")[1], g.Shown("MainCamera", "_PosY")[2]);
-		Assert.NotEqual("(80.00, 10.00, -20.00)", g.Shown("HighScoreCam", "pos")[0]);
-		Assert.Equal("-227.05", g.Shown("shadowRoot", "pos")[0].Split(',')[1].Trim());
+		Assert.NotEqual("(100.00, 10.00, -20.00)", g.Shown("HighScoreCam", "pos")[0]);
+		Assert.Equal("-0.37", g.Shown("shadowRoot", "pos")[0].Split(',')[1].Trim());
 	}
 
 	[Fact]
@@ -71,9 +76,9 @@ public class MoreJobsTests
 		var g = new GameRun();
 		g.Launch("wait 10; show tileBg; show Coin; show bird1; tap playbutton; wait 7; show tubeParticles; show floorHinge; show erruptionCube; invisible planet; wait 0.5; show newPlanet; invisible planet; wait 0.5; contact Dog sea; wait 0.1; show splash; show gui; wait 16; show bird1; contact Dog dragBox; wait 0.5; show Dog; show tutorialchar", seed: 3);
 		Assert.NotNull(g.Shown("tileBg", "offset")[0]);
-		Assert.StartsWith("(9", g.Shown("Coin", "pos")[0]);
+		Assert.StartsWith("(11", g.Shown("Coin", "pos")[0]);
 		Assert.Equal("(-2.50, 18.00, 4.80)", g.Shown("bird1", "pos")[1]);
-		Assert.NotEqual("(80.00, 0.00, 20.00)", g.Shown("tubeParticles", "pos")[0]);
+		Assert.NotEqual("(100.00, 0.00, 20.00)", g.Shown("tubeParticles", "pos")[0]);
 		Assert.Single(g.Shown("newPlanet", "material"));
 		Assert.Contains(g.Shown("newPlanet", "material")[0], new[] { "planetA", "planetB" });
 		Assert.Equal("20", g.Shown("splash", "particles")[0]);
@@ -88,7 +93,7 @@ public class MoreJobsTests
 		var g = new GameRun();
 		g.Launch("wait 10; tap playbutton; wait 7; invisible stars_front1; show stars_front1; " + string.Concat(Enumerable.Repeat("hold 0.5; contact Dog scoreTrigger; wait 3; ", 51)) + "show stars_front2; invisible stars_front1; show stars_front1", seed: 3);
 		var front1 = g.Shown("stars_front1", "pos");
-		Assert.Equal("(80.00, 60.00, 60.00)", front1[0]);
+		Assert.Equal("(100.00, 60.00, 60.00)", front1[0]);
 		float y2 = float.Parse(g.Shown("stars_front2", "pos")[0].Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
 		Assert.Equal((y2 + 130).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), front1[1].Split(',')[1].Trim());
 	}

@@ -11,12 +11,12 @@ public class RoundTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstShot + "show Dog; show holdLabel; show tutorialclock; show Cannon; show tube; hold 1; contact Dog scoreTrigger; show holdLabel; wait 0.5; show GOScore; wait 0.7; show GOScore; show pipeBottom; show speedo; wait 3; show GOCoinsText");
-		float x(string p) => float.Parse(p.Trim('(').Split(',')[0], System.Globalization.CultureInfo.InvariantCulture) - 80f;
+		float x(string p) => float.Parse(p.Trim('(').Split(',')[0], System.Globalization.CultureInfo.InvariantCulture) - 100f;
 		Assert.True(x(g.Shown("Cannon", "pos")[0]) * x(g.Shown("tube", "pos")[0]) < 0, "cannon and tube on opposite sides");
 		Assert.Equal("HOLD TO DIVE", g.Shown("holdLabel", "text")[0]);
 		Assert.Equal("True", g.Shown("tutorialclock", "active")[0]);
 		Assert.NotEqual(g.Shown("holdLabel", "pos")[0], g.Shown("holdLabel", "pos")[1]);
-		Assert.NotEqual("(72.00, 3.00, 20.00)", g.Shown("Dog", "pos")[0]);
+		Assert.NotEqual("(92.00, 3.00, 20.00)", g.Shown("Dog", "pos")[0]);
 		Assert.Contains("fastthoop", g.Output);
 		Assert.Equal(new[] { "0", "1" }, g.Shown("GOScore", "text"));
 		Assert.Equal("2", g.Shown("pipeBottom", "children")[0]);
@@ -35,9 +35,9 @@ public class RoundTests
 		Assert.Equal("1", g.Shown("GOHighScore", "text")[0]);
 		Assert.Equal("True", g.Shown("storebutton", "renderer")[0]);
 		Assert.Equal("True", g.Shown("gameoverbackgroundcolor", "active")[0]);
-		Assert.StartsWith("(80.00,", g.Shown("watchvideo_notification", "pos")[0]);
-		Assert.StartsWith("(120.00,", g.Shown("getdogs_notification", "pos")[0]);
-		Assert.NotEqual("(74.00, 30.00, -5.00)", g.Shown("photo", "pos")[0]);
+		Assert.StartsWith("(100.00,", g.Shown("watchvideo_notification", "pos")[0]);
+		Assert.StartsWith("(140.00,", g.Shown("getdogs_notification", "pos")[0]);
+		Assert.NotEqual("(94.00, 30.00, -5.00)", g.Shown("photo", "pos")[0]);
 		Assert.DoesNotContain("Social: ReportScore", g.Output);
 		Assert.Equal("0", g.Shown("GOScore", "text")[0]);
 	}
@@ -59,6 +59,7 @@ public class RoundTests
 		Assert.Equal("3", g.Pref("highScore"));
 		g.Launch(FirstShot + Score + Score + "show highScoreMark; " + Score + "hold 0.5; contact Dog scoreTrigger; wait 1; show highScorePopup; show trophy; wait 3; contact Dog Floor; wait 3; show newhighscore");
 		Assert.Equal("True", g.Shown("highScoreMark", "active")[0]);
+		Assert.StartsWith("20.", g.Shown("highScoreMark", "pos")[0].Split(',')[1].Trim());
 		Assert.Equal("HIGH SCORE", g.Shown("highScorePopup", "text")[0]);
 		Assert.Equal("(0.00, 0.00, 0.00)", g.Shown("trophy", "scale")[0]);
 		Assert.Equal("True", g.Shown("newhighscore", "active")[0]);

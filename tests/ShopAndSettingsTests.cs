@@ -40,18 +40,18 @@ public class ShopAndSettingsTests
 	{
 		var g = new GameRun();
 		g.Launch(GameRun.FirstGameOver + "tap popupbutton; wait 1; tap settingsbutton; wait 1.5; show settingsMenu; tap settings_sound; wait 1; show sound_settings; tap settings_replay; wait 1; show replay_settings; tap settings_restorepbtn; wait 0.5; show restorep_settings; wait 3; show restorep_settings; tap settings_languagebtn; wait 1.5; show languageMenu; tap popupbutton; wait 1; show languageMenu; show settingsMenu; tap popupbutton; wait 1; show settingsMenu; show Menu");
-		Assert.StartsWith("(80.00,", g.Shown("settingsMenu", "pos")[0]);
+		Assert.StartsWith("(100.00,", g.Shown("settingsMenu", "pos")[0]);
 		Assert.Equal("SOUND: OFF", g.Shown("sound_settings", "text")[0]);
 		Assert.Equal("0", g.Pref("volume"));
 		Assert.Equal("REPLAY: ON", g.Shown("replay_settings", "text")[0]);
 		Assert.Equal("1", g.Pref("isEveryPlayEnabled"));
 		Assert.Equal("RESTORED", g.Shown("restorep_settings", "text")[0]);
-		Assert.DoesNotMatch(@"^\(80\.00,", g.Shown("restorep_settings", "pos")[1]);
-		Assert.StartsWith("(80.00,", g.Shown("languageMenu", "pos")[0]);
+		Assert.DoesNotMatch(@"^\(100\.00,", g.Shown("restorep_settings", "pos")[1]);
+		Assert.StartsWith("(100.00,", g.Shown("languageMenu", "pos")[0]);
 		Assert.StartsWith("(70.00,", g.Shown("languageMenu", "pos")[1]);
-		Assert.StartsWith("(80.00,", g.Shown("settingsMenu", "pos")[1]);
-		Assert.StartsWith("(130.00,", g.Shown("settingsMenu", "pos")[2]);
-		Assert.StartsWith("(80.00,", g.Shown("Menu", "pos")[0]);
+		Assert.StartsWith("(100.00,", g.Shown("settingsMenu", "pos")[1]);
+		Assert.StartsWith("(150.00,", g.Shown("settingsMenu", "pos")[2]);
+		Assert.StartsWith("(100.00,", g.Shown("Menu", "pos")[0]);
 	}
 
 	[Fact]
@@ -75,7 +75,8 @@ public class ShopAndSettingsTests
 		fr.Launch("wait 7; show lang_settings", culture: "fr_FR.UTF-8");
 		Assert.Equal("LANGUE", fr.Shown("lang_settings", "text")[0]);
 		var de = new GameRun();
-		de.Launch("wait 10; show lang_settings; tap playbutton; wait 7; show holdLabel", culture: "de_DE.UTF-8");
+		de.Launch("wait 10; tap fr; show lang_settings; tap playbutton; wait 7; show holdLabel", culture: "de_DE.UTF-8");
+		Assert.Contains("tap fr: not on screen", de.Output);
 		Assert.Equal("LANGUAGE", de.Shown("lang_settings", "text")[0]);
 		Assert.Equal("HOLD TO DIVE", de.Shown("holdLabel", "text")[0]);
 		Assert.Null(de.Pref("Language"));

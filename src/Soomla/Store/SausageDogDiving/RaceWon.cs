@@ -51,7 +51,7 @@ public class RaceWon : MonoBehaviour
 			breed = dog.transform.name.ToString ();
 
 			charNum = 0;
-			// A name that is not a number leaves charNum at 0, so the scroll snap opens on page 0.
+			// Dogs are numbered from 1 and the scroll snap's pages from 0, so dog N opens page N - 1.
 			int.TryParse(breed, out charNum);
 			Debug.Log(charNum);
 			StoreInventory.GiveItem ("char_" + breed, 1);
@@ -83,7 +83,7 @@ public class RaceWon : MonoBehaviour
 
 		GameObject scrollSnap = GameObject.FindGameObjectWithTag ("scrollSnap");
 		UnityEngine.UI.Extensions.HorizontalScrollSnap snapScript = scrollSnap.GetComponent<UnityEngine.UI.Extensions.HorizontalScrollSnap> ();
-		snapScript.SetPage (charNum);
+		snapScript.SetPage (charNum - 1);
 	}
 
 	public void reset()
