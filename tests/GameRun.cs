@@ -51,6 +51,9 @@ public class GameRun
 		return null;
 	}
 
+	/// <summary>Coordinate i (0 x, 1 y, 2 z) of a position that `show` printed.</summary>
+	public static float Coord(string pos, int i) { return float.Parse(pos.Trim('(', ')').Split(',')[i], System.Globalization.CultureInfo.InvariantCulture); }
+
 	/// <summary>The values `show NAME` printed for a field such as pos or text, in order.</summary>
 	public System.Collections.Generic.List<string> Shown(string name, string field)
 	{

@@ -54,14 +54,14 @@ public class MoreJobsTests
 		var g = new GameRun();
 		g.Launch("wait 10; show MainCamera; tap playbutton; wait 7; show MainCamera; show HighScoreCam; show Dog; show shadowRoot; " + string.Concat(Enumerable.Repeat("hold 0.5; contact Dog scoreTrigger; wait 3; ", 8)) + "show MainCamera; hold 0.3; wait 0.3; show MainCamera; wait 0.3; show MainCamera; show Dog; show shadow; contact Dog Floor; wait 3; show MainCamera");
 		var cam = g.Shown("MainCamera", "pos");
-		float P(string p, int i) => float.Parse(p.Trim('(', ')').Split(',')[i], System.Globalization.CultureInfo.InvariantCulture);
 		Assert.Equal("(100.00, 23.40, -65.00)", cam[1]);
 		Assert.Equal("(100.00, 52.28, -65.00)", cam[2]);
-		Assert.True(P(cam[2], 1) > P(cam[3], 1) && P(cam[3], 1) > P(cam[4], 1), "the camera follows the falling dog down");
+		Assert.True(GameRun.Coord(cam[2], 1) > GameRun.Coord(cam[3], 1) && GameRun.Coord(cam[3], 1) > GameRun.Coord(cam[4], 1), "the camera follows the falling dog down");
 		Assert.Equal("(100.00, 23.40, -65.00)", cam[5]);
 		string dog = g.Shown("Dog", "pos")[1], shadow = g.Shown("shadow", "pos")[0];
 		Assert.Equal("0.00", shadow.Split(',')[1].Trim());
-		Assert.InRange(P(shadow, 0) - P(dog, 0), P(dog, 1) / 4 - 0.5f, P(dog, 1) / 4 + 0.5f);
+		float ahead = GameRun.Coord(dog, 1) / 4;
+		Assert.InRange(GameRun.Coord(shadow, 0) - GameRun.Coord(dog, 0), ahead - 0.5f, ahead + 0.5f);
 		Assert.Equal(new[] { "False", "True", "True" }, g.Shown("MainCamera", "fog").Take(3));
 		Assert.NotEqual(g.Shown("MainCamera", "fogColor")[1], g.Shown("MainCamera", "fogColor")[2]);
 		Assert.Equal("134.2", g.Shown("MainCamera", "fogEnd")[2]);
@@ -94,7 +94,7 @@ public class MoreJobsTests
 		g.Launch("wait 10; tap playbutton; wait 7; invisible stars_front1; show stars_front1; " + string.Concat(Enumerable.Repeat("hold 0.5; contact Dog scoreTrigger; wait 3; ", 51)) + "show stars_front2; invisible stars_front1; show stars_front1", seed: 3);
 		var front1 = g.Shown("stars_front1", "pos");
 		Assert.Equal("(100.00, 60.00, 60.00)", front1[0]);
-		float y2 = float.Parse(g.Shown("stars_front2", "pos")[0].Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
+		float y2 = GameRun.Coord(g.Shown("stars_front2", "pos")[0], 1);
 		Assert.Equal((y2 + 130).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), front1[1].Split(',')[1].Trim());
 	}
 

@@ -11,7 +11,7 @@ public class RoundTests
 	{
 		var g = new GameRun();
 		g.Launch(FirstShot + "show Dog; show holdLabel; show tutorialclock; show Cannon; show tube; hold 1; contact Dog scoreTrigger; show holdLabel; wait 0.5; show GOScore; wait 0.7; show GOScore; show pipeBottom; show speedo; wait 3; show GOCoinsText");
-		float x(string p) => float.Parse(p.Trim('(').Split(',')[0], System.Globalization.CultureInfo.InvariantCulture) - 100f;
+		float x(string p) => GameRun.Coord(p, 0) - 100f;
 		Assert.True(x(g.Shown("Cannon", "pos")[0]) * x(g.Shown("tube", "pos")[0]) < 0, "cannon and tube on opposite sides");
 		Assert.Equal("HOLD TO DIVE", g.Shown("holdLabel", "text")[0]);
 		Assert.Equal("True", g.Shown("tutorialclock", "active")[0]);
