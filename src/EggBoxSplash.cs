@@ -74,7 +74,7 @@ public class EggBoxSplash : MonoBehaviour {
 			} else if (x <= 0 && linerendered) {
 
 				words.transform.DOMove (new Vector3(.7f,-3,1.5f), .1f);
-				boxTop.transform.DOBlendableRotateBy (new Vector3 (0, 0, 0), .1f);
+				boxTop.transform.DOBlendableRotateBy (new Vector3 (-60, 0, 0), .1f);
 
 				break;
 			}

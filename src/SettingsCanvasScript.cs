@@ -37,6 +37,11 @@ public class SettingsCanvasScript : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+    }
+
     void OnChangeLanguage(LanguageManager thisLanguageManager)
     {
         restorePurText.text = thisLanguageManager.GetTextValue("Settings.RestorePurchases");

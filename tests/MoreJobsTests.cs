@@ -133,7 +133,7 @@ public class MoreJobsTests
 	public void EntryPointsCalledByUiAndAnimationsRun()
 	{
 		var g = new GameRun();
-		g.Launch("wait 10; send Menu addScreenShot; wait 1; show PicPlane; send floor changeGameOverAlpha; show HUDCanvas; send Menu storeButtonHit; wait 0.1; send charMenuCube exit; wait 6; send Track Exit; wait 0.1");
+		g.Launch("wait 10; send Menu addScreenShot; wait 1; show PicPlane; send floor changeGameOverAlpha; show HUDCanvas; send Menu storeButtonHit; wait 0.1; send charMenuCube exit; wait 7; send Track Exit; wait 0.1");
 		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(g.Data, "MyImage.png")), 1, 3));
 		Assert.Equal("1024x1024", g.Shown("PicPlane", "mainTexture")[0]);
 		Assert.Equal("0.00", g.Shown("HUDCanvas", "alpha")[0]);

@@ -31,6 +31,11 @@ public class OfferTests
 		Assert.Equal("3", g.Pref("timeMultiplier"));
 		Assert.NotNull(g.Pref("timeStamp"));
 		Assert.Equal("True", g.Shown("storebutton", "renderer")[0]);
+		var left = new GameRun();
+		left.Launch(GameRun.FirstGameOver + "tap giftnotificationbutton; wait 2; tap buyButton; wait 1; tap buyButton; wait 3");
+		Assert.DoesNotContain("Notification scheduled", left.Output);
+		Assert.DoesNotContain("currency_coins", left.Store());
+		Assert.Null(left.Pref("timeStamp"));
 	}
 
 	[Fact]

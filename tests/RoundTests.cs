@@ -10,7 +10,7 @@ public class RoundTests
 	public void PerfectShotScoresExtendsThePipeAndPaysFiveCoins()
 	{
 		var g = new GameRun();
-		g.Launch(FirstShot + "show Dog; show holdLabel; show tutorialclock; show Cannon; show tube; hold 1; contact Dog scoreTrigger; show holdLabel; wait 0.5; show GOScore; wait 0.7; show GOScore; show pipeBottom; show speedo; wait 3; show GOCoinsText");
+		g.Launch(FirstShot + "show Dog; show holdLabel; show tutorialclock; show Cannon; show tube; hold 1; contact Dog scoreTrigger; show holdLabel; wait 0.5; show GOScore; wait 0.7; show GOScore; show pipeBottom; show speedo; wait 3; show GOCoinsText; send Menu readdThumb; wait 0.5; show tutorialclockholder");
 		float x(string p) => GameRun.Coord(p, 0) - 100f;
 		Assert.True(x(g.Shown("Cannon", "pos")[0]) * x(g.Shown("tube", "pos")[0]) < 0, "cannon and tube on opposite sides");
 		Assert.Equal("HOLD TO DIVE", g.Shown("holdLabel", "text")[0]);
@@ -23,6 +23,7 @@ public class RoundTests
 		Assert.NotEqual("(0.00, 180.00, 0.00)", g.Shown("speedo", "euler")[0]);
 		Assert.Equal("5", g.Shown("GOCoinsText", "text")[0]);
 		Assert.Contains("currency_coins\t5", g.Store());
+		Assert.Equal("True", g.Shown("tutorialclockholder", "active")[0]);
 		Assert.DoesNotContain("Exception", g.Output);
 	}
 

@@ -30,9 +30,11 @@ public class ShopAndSettingsTests
 		Assert.Equal("False", g.Shown("charSelectMenu", "active")[0]);
 		Assert.Contains("char_1\t1\n", g.Store());
 		Assert.Contains("char_2\t1\tequipped", g.Store());
-		g.Launch("wait 10; tap playbutton; wait 7; show 2(Clone); show 1(Clone)");
+		g.Launch("wait 10; tap playbutton; wait 7; show 2(Clone); show 1(Clone); contact Dog Floor; wait 3; send charMenuCube exit; wait 12; tap playbutton; wait 7; contact Dog Floor; wait 3; tap storebutton; wait 2; contact Item_1 charMenuCube; wait 1; tap buyButton; wait 2");
 		Assert.Equal("True", g.Shown("2(Clone)", "active")[0]);
 		Assert.Contains("show 1(Clone): no such object", g.Output);
+		Assert.Contains("char_1\t1\tequipped", g.Store());
+		Assert.DoesNotContain("Exception", g.Output);
 	}
 
 	[Fact]

@@ -33,7 +33,6 @@ namespace SmartLocalization
 			else Debug.LogError("SmartLocalization: no language data for " + code + ", keeping " + CurrentlyLoadedCulture.languageCode);
 			foreach (var h in OnChangeLanguage?.GetInvocationList() ?? new Delegate[0])
 			{
-				if (h.Target is UnityEngine.Object o && o == null) continue;
 				try { ((ChangeLanguageEventHandler)h)(this); } catch (Exception ex) { Engine.LogException(ex); }
 			}
 		}

@@ -73,14 +73,13 @@ namespace Soomla.Store
 		public static Action<PurchasableVirtualItem, string> OnItemPurchased = delegate { };
 		public static Action<bool> OnRestoreTransactionsFinished = delegate { };
 
-		/// <summary>Raises an event on the next frame; handlers of destroyed scripts are skipped.</summary>
+		/// <summary>Raises an event on the next frame, to every handler subscribed when it was raised.</summary>
 		internal static void Raise<T>(T handlers, Action<T> call) where T : Delegate
 		{
 			Engine.Post(() =>
 			{
 				foreach (var h in handlers.GetInvocationList())
 				{
-					if (h.Target is UnityEngine.Object o && o == null) continue;
 					try { call((T)h); } catch (Exception ex) { Engine.LogException(ex); }
 				}
 			});

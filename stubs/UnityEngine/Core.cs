@@ -419,6 +419,7 @@ namespace UnityEngine
 			else if (o is Transform t) DestroyNow(t.gameObject);
 			else if (o is Component c)
 			{
+				if (c is MonoBehaviour awake && awake.awoken) Call(awake, "OnDestroy", null, false);
 				c.destroyed = true;
 				c.go.components.Remove(c);
 				if (c is MonoBehaviour mb)

@@ -226,7 +226,7 @@ namespace Soomla.Store.SausageDogDiving
             Vector3 size = mesh.bounds.size; 
             // The collider width follows the stretch: 1.9 plus the same rand, so 2.5 when rand is
             // 0.6.
-            c.size = new Vector3(1.9f +rand, c.size.y, c.size.y);
+            c.size = new Vector3(1.9f +rand, c.size.y, c.size.z);
             c.center = mesh.bounds.center;
             num++;
         }
@@ -293,6 +293,7 @@ namespace Soomla.Store.SausageDogDiving
             }
         // Only one frame loop should run at a time; each loop also stops the other when it starts.
         StopCoroutine("playTailAnim");
+        StopCoroutine("playFeetAnim");
         if (isracing) {
              StartCoroutine ("playFeetAnim");
         } else {
@@ -675,7 +676,7 @@ namespace Soomla.Store.SausageDogDiving
 		void FixedUpdate ()
 		{
 			if(allowLeaveScreen){
-				if(transform.position.x > -85 || transform.position.x < -71.5){
+				if(transform.position.x < -85 || transform.position.x > -71.5){
                     outsideScreen();
 		        }
 			}

@@ -426,9 +426,8 @@ namespace Soomla.Store.SausageDogDiving
 
 			var arrows = tutorialArrow.transform.FindChild("arrows");
 			
-			// This local hides the pathSeq field, so the field that addThumb restarts is never set
-			// here.
-			Sequence pathSeq = DOTween.Sequence();
+			// Kept in the field that addThumb restarts.
+			pathSeq = DOTween.Sequence();
 			
 			pathSeq.
 				Append(
@@ -1249,6 +1248,8 @@ namespace Soomla.Store.SausageDogDiving
 			
 			picplane.GetComponent<Renderer>().material.mainTexture = temp;
 
+			// With no frames there is nothing to play, and the loop below would never yield.
+			if (frames.Length == 0) yield break;
 			// The loop ends only once a frame cycle finishes after gameOver is cleared.
 			while (ScoreManager.gameOver)
 			{

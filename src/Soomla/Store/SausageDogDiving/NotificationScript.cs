@@ -575,9 +575,9 @@ namespace Soomla.Store.SausageDogDiving {
 					
 
 						// The button name and the panel's own name both select the action. Each
-						// instance raycasts the same touch, so the replay and sound toggles also
-						// check transform.name to act only once.
-						if (hit.transform.gameObject.name == "giftnotificationbutton") {
+						// instance raycasts the same touch, so the offer buttons and the replay and
+						// sound toggles also check transform.name to act only once.
+						if (hit.transform.gameObject.name == "giftnotificationbutton" && transform.name == "freegift_notification") {
 
 							Debug.Log (hit.transform.gameObject.name);
 
@@ -589,7 +589,7 @@ namespace Soomla.Store.SausageDogDiving {
 							buyButton.SendMessage("loadGiftScene");
 							
 							
-						} else if (hit.transform.gameObject.name == "videonotificationbutton") {
+						} else if (hit.transform.gameObject.name == "videonotificationbutton" && transform.name == "watchvideo_notification") {
 							
 							playVideo ();
 							
@@ -599,7 +599,7 @@ namespace Soomla.Store.SausageDogDiving {
 							
 							hit.transform.parent.transform.DOMoveX(initialPos.x, 0.5f);
 							
-						} else if (hit.transform.gameObject.name == "dogsnotificationbutton") {
+						} else if (hit.transform.gameObject.name == "dogsnotificationbutton" && transform.name == "getdogs_notification") {
 
 							DOTween.Complete("piceject");
 							
@@ -635,7 +635,7 @@ namespace Soomla.Store.SausageDogDiving {
 							
 							languageMenu.transform.DOMoveX(languageMenuLeftPos.x, 0.3f);
 
-							settingsMenu.transform.DOMove(initialPos, 0.3f);
+							settingsMenu.transform.DOMove(settingsMenuInitialPos, 0.3f);
 							
 							hit.transform.parent.transform.DOMoveX(initialPos.x, 0.5f).SetDelay(0.1f);
 							
@@ -744,12 +744,11 @@ namespace Soomla.Store.SausageDogDiving {
 							hit.transform.DOLocalMoveZ(buttonInitialPos.z, 0.1f);
 							
 						}  
-						
-						// This is scheduled on every release that hits any collider, even if no
-						// button matched.
-						Invoke ("resetButtonHit",0.5f);
 
 					}
+					// Scheduled on every release, even one over no collider, so a press always
+					// ends.
+					Invoke ("resetButtonHit",0.5f);
 
 				} 
 			}
@@ -786,6 +785,11 @@ namespace Soomla.Store.SausageDogDiving {
 
 		void resetButtonHit() {
 			buttonHit = false;
+		}
+
+		void OnDestroy() {
+			StoreEvents.OnRestoreTransactionsFinished -= onRestoreTransactionsFinished;
+			LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
 		}
 		
 		/// <summary>

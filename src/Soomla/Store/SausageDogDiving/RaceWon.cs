@@ -17,6 +17,7 @@ public class RaceWon : MonoBehaviour
 	private Vector3 initialCamPos;
 	private Vector3 initialCamRot;
 	private GameObject racetrack;
+	private GameObject canvas;
 	private int charNum;
 	
 	void Start() {	
@@ -31,6 +32,8 @@ public class RaceWon : MonoBehaviour
 		initialCamRot = cam.transform.localEulerAngles;
 
 		racetrack = GameObject.FindGameObjectWithTag("Track");
+		// Found while the menu is active: a tag lookup misses it once it is hidden.
+		canvas = GameObject.FindGameObjectWithTag ("charSelectMenu");
 	}
 	
 	void Update() {
@@ -55,7 +58,6 @@ public class RaceWon : MonoBehaviour
 			int.TryParse(breed, out charNum);
 			Debug.Log(charNum);
 			StoreInventory.GiveItem ("char_" + breed, 1);
-			GameObject canvas = GameObject.FindGameObjectWithTag ("charSelectMenu");
 			canvas.SetActive (true);
 			// charNum is set before this, so the delayed call sees the winner's page.
 			this.Invoke("loadCharSelScene",0.3f);
@@ -66,7 +68,7 @@ public class RaceWon : MonoBehaviour
 			dog.transform.DOMove(new Vector3(-57.93f, -217.8836f, 2.906f), 0.5f);
 			dog.transform.DOScale(new Vector3(0,0,0), 0.5f);
 			other.enabled = false;
-			Destroy (dog.gameObject);
+			Destroy (dog.gameObject, 0.5f);
 		}
 	}
 

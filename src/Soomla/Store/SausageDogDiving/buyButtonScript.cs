@@ -173,6 +173,14 @@ namespace Soomla.Store.SausageDogDiving {
 		void RegisterForNotif ()
 		{
 		}
+
+		void OnDestroy ()
+		{
+			StoreEvents.OnMarketItemsRefreshFinished -= marketitemsrefreshed;
+			StoreEvents.OnMarketItemsRefreshFailed -= marketitemsfailed;
+			StoreEvents.OnMarketItemsRefreshStarted -= marketitemsrefreshstart;
+			StoreEvents.OnGoodUnEquipped -= goodUnEquipped;
+		}
 	
 
 
@@ -618,6 +626,7 @@ namespace Soomla.Store.SausageDogDiving {
 
 		void reset() {
 		
+			CancelInvoke("giveGift");
 			RenderSettings.fog = true;
 		
 			Renderer rend = gameObject.GetComponent<Renderer>();

@@ -48,8 +48,8 @@ public class charMenuController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Subscribed here with no matching unsubscribe in the shown code, so a purchase event
-        // after this object is destroyed would still reach this handler.
+        // Unsubscribed in OnDestroy, so a purchase event after a scene change doesn't reach this
+        // destroyed handler.
         StoreEvents.OnItemPurchased += onItemPurchased;
 
         GameObject nameObj = GameObject.FindGameObjectWithTag("chName");
@@ -299,6 +299,10 @@ public class charMenuController : MonoBehaviour {
 
     public void exit() {
         Application.LoadLevel (0);
+    }
+
+    void OnDestroy() {
+        StoreEvents.OnItemPurchased -= onItemPurchased;
     }
 
 
