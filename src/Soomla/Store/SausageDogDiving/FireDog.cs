@@ -176,7 +176,7 @@ namespace Soomla.Store.SausageDogDiving
         }
         for(int i = 0; i < dog.transform.childCount; i++){
             GameObject obj = dog.transform.GetChild(i).gameObject;
-            GameObject cope = (GameObject) Instantiate(obj);
+            GameObject cope = Instantiate(obj);
             cope.transform.parent = shadow.transform;
 
             cope.transform.localPosition = Vector3.zero;

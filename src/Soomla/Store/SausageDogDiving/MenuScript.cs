@@ -793,7 +793,7 @@ namespace Soomla.Store.SausageDogDiving
 			// The original model is moved out from under the dog and a copy takes its place. The
 			// loose original stays where it was put.
 			dogChild.transform.parent = dog.transform.parent;
-			GameObject newChild = (GameObject)Instantiate(dogChild);
+			GameObject newChild = Instantiate(dogChild);
 
 			Vector3 logoFirstPos = logo.transform.position;
 			Vector3 logoFirstRot = logo.transform.localEulerAngles;

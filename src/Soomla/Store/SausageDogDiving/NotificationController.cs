@@ -186,7 +186,7 @@ namespace Soomla.Store.SausageDogDiving
 								Material childMaterial = childRenderer.material;
 								Sequence flashSeq = DOTween.Sequence();
 								flashSeq.id="flashNotifiationSeq";
-								Color32 c = new Color32((byte)73,(byte)73,(byte)73,(byte)255);
+								Color32 c = new Color32(73,73,73,255);
 								flashSeq.Append(childMaterial.DOColor(c,1f));
 								flashSeq.Append(childMaterial.DOColor(Color.black,1f));
 								// A loop count of -1 repeats the grey-to-black flash until the

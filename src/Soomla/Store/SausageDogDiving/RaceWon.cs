@@ -50,8 +50,7 @@ public class RaceWon : MonoBehaviour
 			// Child 0 of the racer is the model, named after its prefab, so "char_" + name is the
 			// same item id RacingScript checks.
 			GameObject dog = other.gameObject.transform.GetChild (0).gameObject;
-			string breed = string.Empty;
-			breed = dog.transform.name.ToString ();
+			string breed = dog.transform.name;
 
 			charNum = 0;
 			// Dogs are numbered from 1 and the scroll snap's pages from 0, so dog N opens page N - 1.

@@ -144,8 +144,8 @@ public class charMenuController : MonoBehaviour {
 
             LanguageManager lm = LanguageManager.Instance;
             // The parent's object name is the localization key for the displayed character name.
-            charName.text = lm.GetTextValue(other.transform.name.ToString()).ToUpper();
-            charNameShadow.text = lm.GetTextValue(other.transform.name.ToString()).ToUpper();
+            charName.text = lm.GetTextValue(other.transform.name).ToUpper();
+            charNameShadow.text = lm.GetTextValue(other.transform.name).ToUpper();
 
             charName.font = ScoreManager.currentFont;
             charNameShadow.font = ScoreManager.currentFont;
