@@ -63,7 +63,6 @@ public class animateFloor : MonoBehaviour
     void loadAnim()
     {
         float bounceFactor = 20.0f;
-        float rotateSpeed = 4.0f;
         openSeq = DOTween.Sequence();
         // Requires a child named "pipemud2"; FindChild returns null otherwise and .gameObject
         // throws.

@@ -129,13 +129,10 @@ namespace Soomla.Store.SausageDogDiving
 			//Keeps the camera above the sausage dog at a fixed height when it's not scoring and nor is above ground starting point.
 			if (player.transform.position.y < (tube.transform.position.y - 0.5f)) {
 				if (player.transform.position.y >  aboveGround.transform.position.y + 4 && !ScoreManager.scored) {
-					AxisConstraint axis = AxisConstraint.X;
-
-					Vector3 desiredPos = new Vector3 (player.transform.position.x, player.transform.position.y+3, player.transform.position.z);
 					Vector3 closePos = new Vector3 (player.transform.position.x,player.transform.position.y+13,player.transform.position.z);
 					// A new 0.3 second tween is started every frame while the dog is in range,
 					// each one aiming 13 units above the dog's current height.
-					Tween tweenThis = this.transform.DOMoveY (closePos.y, 0.3f).SetId ("moveAbovePlayer");
+					this.transform.DOMoveY (closePos.y, 0.3f).SetId ("moveAbovePlayer");
 				} 
 			}
 			// Stops the follow once the dog is within 4 units of aboveGround, so the camera does

@@ -158,7 +158,6 @@ namespace Soomla.Store.SausageDogDiving
             meshy.mesh.vertices = vertices;
 			meshy.mesh.RecalculateBounds();
 			BoxCollider c = GetComponent<BoxCollider>();
-            Vector3 size = mesh.bounds.size; 
             c.size = new Vector3(mesh.bounds.size.x, c.size.y, c.size.y);
             c.center = mesh.bounds.center;
             num++;
@@ -223,7 +222,6 @@ namespace Soomla.Store.SausageDogDiving
 
               
             BoxCollider c = GetComponent<BoxCollider>();
-            Vector3 size = mesh.bounds.size; 
             // The collider width follows the stretch: 1.9 plus the same rand, so 2.5 when rand is
             // 0.6.
             c.size = new Vector3(1.9f +rand, c.size.y, c.size.z);

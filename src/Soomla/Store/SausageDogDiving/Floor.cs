@@ -104,7 +104,6 @@ namespace Soomla.Store.SausageDogDiving
 				{t.text = highScore.ToString();}
 
 				GameObject balloons =  GameObject.FindGameObjectWithTag ("highScoreBalloons");
-				ParticleSystem[] pSystems = balloons.GetComponentsInChildren<ParticleSystem>();
 				MeshRenderer[] meshRenderers = balloons.GetComponentsInChildren<MeshRenderer>();
 
 				foreach(MeshRenderer meshRenderer in meshRenderers)

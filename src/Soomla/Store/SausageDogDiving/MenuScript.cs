@@ -419,13 +419,9 @@ namespace Soomla.Store.SausageDogDiving
 			tutorialParent.SetActive(true);
 			
 			Vector3 aboveTube = new Vector3(sc.x, sc.y + 4f, sc.z);
-			Vector3 cannonPos1 = Vector3.Lerp(cannon.transform.position, aboveTube, 0.7f);
-			Vector3 cannonPos = new Vector3(cannonPos1.x, cannonPos1.y+1, cannonPos1.z);
 			tutorialArrow.transform.position = aboveTube;
 			Vector3[] paths = {aboveTube, new Vector3(sc.x, sc.y + 1.5f,sc.z)};
 
-			var arrows = tutorialArrow.transform.FindChild("arrows");
-			
 			// Kept in the field that addThumb restarts.
 			pathSeq = DOTween.Sequence();
 			
@@ -692,7 +688,6 @@ namespace Soomla.Store.SausageDogDiving
 							lastTouched.transform.DOScale(originalScale, 0.2f);
 							buttonHit = true;
 							
-							Transform picHolderParent = lastTouched.transform.parent.transform;
 							removePhoto();
 							lastButtonHit = lastTouched.transform.gameObject;
 							StartCoroutine("resetButtonHit");
@@ -708,7 +703,6 @@ namespace Soomla.Store.SausageDogDiving
 								
 								buttonHit = true;
 								
-								Transform picHolderParent = lastTouched.transform.parent.transform;
 								share();
 								lastButtonHit = lastTouched.transform.gameObject;
 								StartCoroutine("resetButtonHit");
@@ -1596,18 +1590,12 @@ namespace Soomla.Store.SausageDogDiving
 		{
 			finishSnapScreenShot();
 			
-			GameObject picbgParent = picplane.transform.parent.parent.gameObject;
-
 			picplane.GetComponent<Renderer>().material.mainTexture = screenShot;
 			
 			byte[] bytes = screenShot.EncodeToPNG();
 			string destination = Application.persistentDataPath + "/MyImage.png";
 			File.WriteAllBytes(destination, bytes);
 			
-			// These locals hide the file and shareMessage fields and do nothing.
-			string file = "MyImage.png";
-			String shareMessage = "Wow I Just Scored " + ScoreManager.score + " on #gamename";
-
 			photoholderthing.SetActive(true);
 
 			// The first capture only sets the flag. Later captures also eject the photo.
@@ -1720,7 +1708,7 @@ namespace Soomla.Store.SausageDogDiving
 				SetDelay(1f);
 			
 			CamScript cscript = Cam.GetComponent<CamScript>();
-			Tween moveCam = Cam.transform.DOMove(cscript.initialPos, 3f).SetEase(Ease.InOutExpo);
+			Cam.transform.DOMove(cscript.initialPos, 3f).SetEase(Ease.InOutExpo);
 			if (ScoreManager.isFirstRound)
 			{
 				yield return new WaitForSeconds(3f);

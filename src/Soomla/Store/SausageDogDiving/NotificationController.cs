@@ -84,7 +84,6 @@ namespace Soomla.Store.SausageDogDiving
 		{
 			DOTween.Kill ("moveNotifications", false);
 			settingsShowing=false;
-			Vector3 center = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 70f));
 			Vector3 moveTo=new Vector3(settingsMenuInitialPos.x,settingsMenu.transform.position.y,settingsMenu.transform.position.z);
 			settingsMenu.transform.DOMove(moveTo,0.7f,false);
 			StopCoroutine ("moveLogo");
@@ -95,7 +94,6 @@ namespace Soomla.Store.SausageDogDiving
 		{	
 			gameOverBgColor.SetActive (true);
 			Renderer renderer = gameOverBgColor.GetComponent<Renderer> ();
-			Color maincolor = renderer.material.color;
 			renderer.material.DOColor(backgroundInitialColor,2f).id="changecolor";
 		}
 
@@ -143,7 +141,6 @@ namespace Soomla.Store.SausageDogDiving
 				int j = 0;
 				int totalObjects = objectList.Count;
 				int centerIndex = totalObjects / 2;
-				float delayCounter = 0f;
 				foreach(GameObject obj in objectList){
 					int k = 0;
 
@@ -238,7 +235,6 @@ namespace Soomla.Store.SausageDogDiving
 				DOTween.Kill ("changecolor", false);
 				DOTween.Kill ("changeflt");
 				Renderer renderer = gameOverBgColor.GetComponent<Renderer> ();
-				Color maincolor = renderer.material.color;
 				renderer.material.DOColor (Color.clear, 0.5f).OnComplete (() => {
 					removeBgColor ();
 				});

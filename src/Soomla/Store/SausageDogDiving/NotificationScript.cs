@@ -339,7 +339,6 @@ namespace Soomla.Store.SausageDogDiving {
 			// 120 is the fallback size for codes that match no case. Every non-Chinese code resets
 			// the font to "EN" at the start of the method.
 			int size = 120;
-			string currentlngCode = currentlyLoaded;
 			ScoreManager.currentFont = Resources.Load("EN") as Font;
 			// GifLabelFontSize is set again only for en, fr, es, ru, it, de and pt; the other
 			// languages keep 90.
@@ -560,7 +559,7 @@ namespace Soomla.Store.SausageDogDiving {
 							// button back to that local Z.
 							buttonInitialPos = new Vector3(hit2.transform.position.x, hit2.transform.position.y, -0.839f);
 							
-							Tween pice = hit2.transform.DOLocalMoveZ(-0.3f, 0.1f);
+							hit2.transform.DOLocalMoveZ(-0.3f, 0.1f);
 
 							buttonSource.Play();
 							

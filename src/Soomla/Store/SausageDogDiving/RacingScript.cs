@@ -74,7 +74,6 @@ public class RacingScript : MonoBehaviour {
 
 			GameObject finishLine = GameObject.Find("FinishLine");
 			finishLine.SendMessage("reset");
-			GameObject buttons = GameObject.Find ("Buttons");
 
 			GameObject cam = GameObject.FindGameObjectWithTag("MainCamera");
 			initialCamPos = cam.transform.position;
@@ -138,8 +137,6 @@ public class RacingScript : MonoBehaviour {
 					nextDogScript.setUpRace ();
 					nextDogScript.allowTouch = true;
 					nextDogScript.startDogAnim ();
-
-					Rigidbody nextDogRigidbody = nextDog.GetComponent<Rigidbody> ();
 
 					// Each racer is destroyed 15 s after spawning, whether or not it finished.
 					Destroy (nextDog, 15f);
