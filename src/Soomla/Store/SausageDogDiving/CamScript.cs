@@ -27,7 +27,7 @@ namespace Soomla.Store.SausageDogDiving
 		private Vector3 OriginalRot;
 
 		float posOffset;
-		Rigidbody playerRidge;
+		Rigidbody playerRigidbody;
 
 		public bool moveToPosition;
 
@@ -51,7 +51,7 @@ namespace Soomla.Store.SausageDogDiving
 			// Distance from the floor to the camera's resting height of 23.4.
 			posOffset = floor.transform.position.y-initialPos.y;
 
-			playerRidge = player.GetComponent<Rigidbody> ();
+			playerRigidbody = player.GetComponent<Rigidbody> ();
 
 			moveToPosition = false;
 

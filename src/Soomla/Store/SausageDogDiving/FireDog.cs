@@ -152,11 +152,11 @@ namespace Soomla.Store.SausageDogDiving
 
         MeshFilter[] m = dog.GetComponentsInChildren<MeshFilter>();
 		int num = 0;
-		foreach (MeshFilter meshy in m){
-			mesh = meshy.mesh;
+		foreach (MeshFilter meshFilter in m){
+			mesh = meshFilter.mesh;
             Vector3[] vertices = initialVerts[num];
-            meshy.mesh.vertices = vertices;
-			meshy.mesh.RecalculateBounds();
+            meshFilter.mesh.vertices = vertices;
+			meshFilter.mesh.RecalculateBounds();
 			BoxCollider c = GetComponent<BoxCollider>();
             c.size = new Vector3(mesh.bounds.size.x, c.size.y, c.size.y);
             c.center = mesh.bounds.center;
@@ -175,17 +175,17 @@ namespace Soomla.Store.SausageDogDiving
         }
         for(int i = 0; i < dog.transform.childCount; i++){
             GameObject obj = dog.transform.GetChild(i).gameObject;
-            GameObject cope = Instantiate(obj);
-            cope.transform.parent = shadow.transform;
+            GameObject copy = Instantiate(obj);
+            copy.transform.parent = shadow.transform;
 
-            cope.transform.localPosition = Vector3.zero;
-            cope.transform.localScale = new Vector3(1, 1, 1);
-            cope.transform.localEulerAngles = Vector3.zero;
+            copy.transform.localPosition = Vector3.zero;
+            copy.transform.localScale = new Vector3(1, 1, 1);
+            copy.transform.localEulerAngles = Vector3.zero;
 
-            cope.transform.parent = shadow.transform;
+            copy.transform.parent = shadow.transform;
 
-            cope.GetComponent<Renderer>().material = shadowMat;
-            cope.GetComponent<Renderer>().enabled = false;
+            copy.GetComponent<Renderer>().material = shadowMat;
+            copy.GetComponent<Renderer>().enabled = false;
         }
 
 
@@ -199,12 +199,12 @@ namespace Soomla.Store.SausageDogDiving
 
         int num = 0;
         MeshFilter[] m = dog.GetComponentsInChildren<MeshFilter>();
-        foreach (MeshFilter meshy in m){
-            mesh = meshy.mesh;
-            Vector3[] vertices = meshy.mesh.vertices;
+        foreach (MeshFilter meshFilter in m){
+            mesh = meshFilter.mesh;
+            Vector3[] vertices = meshFilter.mesh.vertices;
             // The untouched vertices are stored before they are stretched, so resetMesh can
             // restore them. initialVerts has 5 slots, so the dog may have at most 5 mesh children.
-            initialVerts[num] = meshy.mesh.vertices; //init
+            initialVerts[num] = meshFilter.mesh.vertices; //init
             for (int i = 0; i < vertices.Length; i++)
             {
                 // Vertices with x above 0 move by +rand and then -rand/2, a net +rand/2; the rest
@@ -217,8 +217,8 @@ namespace Soomla.Store.SausageDogDiving
                         vertices[i].Set(vertices[i].x - rand/2, vertices[i].y, vertices[i].z);
 
             }
-             meshy.mesh.vertices = vertices;
-            meshy.mesh.RecalculateBounds();
+             meshFilter.mesh.vertices = vertices;
+            meshFilter.mesh.RecalculateBounds();
 
               
             BoxCollider c = GetComponent<BoxCollider>();
@@ -681,11 +681,11 @@ namespace Soomla.Store.SausageDogDiving
 
             if (!noiseOff && !ScoreManager.scored)
             {
-                float magit = playerRigidBody.velocity.magnitude;
+                float velocityMagnitude = playerRigidBody.velocity.magnitude;
                 // Volume reaches 1 at a speed of 50. The high-pass cutoff is 600 Hz per unit of
                 // speed, so 3000 Hz at speed 5.
-                whiteNoise.volume = magit / 50;
-                filter.cutoffFrequency = magit * 600;
+                whiteNoise.volume = velocityMagnitude / 50;
+                filter.cutoffFrequency = velocityMagnitude * 600;
             }
             else
             {
@@ -704,8 +704,8 @@ namespace Soomla.Store.SausageDogDiving
                     if (!swishSound.isPlaying)
                     {
 
-                        int randy = UnityEngine.Random.Range(0, swishes.Length);
-                        swishSound.clip = swishes[randy];
+                        int swishIndex = UnityEngine.Random.Range(0, swishes.Length);
+                        swishSound.clip = swishes[swishIndex];
                         swishSound.Play();
                         StartCoroutine("stopSwish");
                     }
@@ -728,13 +728,13 @@ namespace Soomla.Store.SausageDogDiving
                 // Push size is randoms[bouncenum] / dogsum * 400. With dogsum 26, a value of 2
                 // gives about 30.8 and a value of 3 gives about 46.2.
                 float percent = rand/dogsum;
-                float randy = percent*400; 
+                float push = percent*400; 
                
                 // Each track bounce switches gravity to -18 and gives a fixed lift of 75 plus the
                 // table-based forward push.
                 Physics.gravity = new Vector3(0f, -18f, 0f);
                 playerRigidBody.AddForce(0, 75, 0);
-                playerRigidBody.AddForce(transform.right * (randy));
+                playerRigidBody.AddForce(transform.right * (push));
                 trackhit = false;
 			}
 
@@ -752,11 +752,11 @@ namespace Soomla.Store.SausageDogDiving
 					// release, so both the tilt and the downward push build up the longer the hold
 					// lasts.
 					force += holdTime;    
-                    float zz = transform.localEulerAngles.z;
+                    float zAngle = transform.localEulerAngles.z;
 
                     // localEulerAngles.z is always in the range 0 to 360, so this allows tilting
                     // only while the nose is between 270 and 100 degrees, passing through 0.
-                    if (zz >= 270 || zz <= 100)
+                    if (zAngle >= 270 || zAngle <= 100)
                     {
                         // zpos is force / 6. Anything below 1.3 is raised to 2, so the tilt is 2
                         // degrees a step until force reaches 7.8, which is 16 steps of holding,
@@ -767,7 +767,7 @@ namespace Soomla.Store.SausageDogDiving
                         {                           
                             zpos = 2;
                         }
-                        if (zz > -90)
+                        if (zAngle > -90)
                         {
 						transform.Rotate(0, 0, -zpos);
                         }

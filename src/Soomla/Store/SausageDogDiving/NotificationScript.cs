@@ -334,8 +334,8 @@ namespace Soomla.Store.SausageDogDiving {
 		
 		private void OnChangeLanguage(LanguageManager thisLanguageManager) {
 			
-			SmartCultureInfo smarty = thisLanguageManager.CurrentlyLoadedCulture;
-			string currentlyLoaded = smarty.languageCode;
+			SmartCultureInfo currentCulture = thisLanguageManager.CurrentlyLoadedCulture;
+			string currentlyLoaded = currentCulture.languageCode;
 			// 120 is the fallback size for codes that match no case. Every non-Chinese code resets
 			// the font to "EN" at the start of the method.
 			int size = 120;

@@ -15,17 +15,17 @@ public class pipeExtend : MonoBehaviour {
     /// scored. At score 3 with height 2 the copy sits 6 lower; at score 0 it overlaps the original.
     /// </summary>
     public void extendPipe() {
-        GameObject og = transform.GetChild(0).gameObject;
+        GameObject original = transform.GetChild(0).gameObject;
 
-        float height = og.GetComponent<Renderer>().bounds.size.y;
+        float height = original.GetComponent<Renderer>().bounds.size.y;
         int score = ScoreManager.score;
-        Vector3 newPos = new Vector3(og.transform.position.x, og.transform.position.y - (height*score), og.transform.position.z);
-        GameObject newObj = Instantiate(og, newPos, og.transform.rotation) as GameObject;
+        Vector3 newPos = new Vector3(original.transform.position.x, original.transform.position.y - (height*score), original.transform.position.z);
+        GameObject newObj = Instantiate(original, newPos, original.transform.rotation) as GameObject;
         // Lightmap data is copied so the clone is lit like the original.
-        newObj.GetComponent<Renderer>().lightmapIndex = og.GetComponent<Renderer>().lightmapIndex;
-        newObj.GetComponent<Renderer>().lightmapScaleOffset = og.GetComponent<Renderer>().lightmapScaleOffset;
+        newObj.GetComponent<Renderer>().lightmapIndex = original.GetComponent<Renderer>().lightmapIndex;
+        newObj.GetComponent<Renderer>().lightmapScaleOffset = original.GetComponent<Renderer>().lightmapScaleOffset;
         newObj.transform.parent = this.transform;
-        newObj.transform.localScale = og.transform.localScale;
+        newObj.transform.localScale = original.transform.localScale;
     }
 
     public void removePipes() {
